@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+
+
+namespace JalnoRa
+{
+    /// <summary>
+    /// Interaction logic for waiting.xaml
+    /// </summary>
+    public partial class Waiting : Window
+    {
+        public static List<string> m_strSearchedFiles = new List<string>();
+        public bool m_Bool;
+        public string m_searchPattern = "";
+        public string m_directoryPath = "";
+        public Waiting()
+        {
+            InitializeComponent();
+
+
+        }
+
+        public string[] FindFiles(string directoryPath, string searchPattern)
+        {
+            List<string> sourceFiles = new List<string>();
+            string[] splitChar;
+            try
+            {
+                searchPattern = searchPattern.Replace("Document Files |", "");
+                if (Path.GetPathRoot(directoryPath) == directoryPath && DriveInfo.GetDrives().Any(d => d.RootDirectory.FullName == directoryPath))
+                {
+                    sourceFiles.AddRange(Directory.GetFiles(directoryPath, searchPattern));
+                    string[] subDirs = Directory.GetDirectories(directoryPath);
+                    foreach (string folder in subDirs)
+                    {
+                        if (m_Bool == true)
+                        {
+                            break;
+                        }
+
+                        try
+                        {
+                            EnumerationOptions options = new EnumerationOptions() { IgnoreInaccessible = true, RecurseSubdirectories = true };
+                            string[] pats = searchPattern.Split(';');
+                            for (int t = 0; t < pats.Length - 1; t++)
+                            {
+                                sourceFiles.AddRange(Directory.GetFiles(folder, pats[t], options));
+                            }
+                        }
+                        catch (Exception EXB)
+                        {
+                            if (!EXB.Message.Contains("denied") && !EXB.Message.Contains("Thread was being aborted."))
+                            {
+                                MessageBox.Show(EXB.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    EnumerationOptions options = new EnumerationOptions() { IgnoreInaccessible = true, RecurseSubdirectories = true };
+                    string[] pats = searchPattern.Split(';');
+                    for (int t = 0; t < pats.Length - 1; t++)
+                    {
+                        sourceFiles.AddRange(Directory.GetFiles(directoryPath, pats[t], options));
+                    }
+                }
+
+                splitChar = sourceFiles.ToArray();
+            }
+            catch (Exception EXA)
+            {
+                if (!EXA.Message.Contains("Thread was being aborted."))
+                {
+                    MessageBox.Show(EXA.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+
+                splitChar = null;
+            }
+            return splitChar;
+        }
+        private void b_Stop_Click(object sender, RoutedEventArgs e)
+        {
+            m_Bool = true;
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                m_strSearchedFiles = FindFiles(m_directoryPath, m_searchPattern).ToList();
+                Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
