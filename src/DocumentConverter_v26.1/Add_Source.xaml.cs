@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using JalnoRa.Classes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

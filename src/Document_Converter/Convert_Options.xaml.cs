@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Aspose.Pdf.Operators;
 using System.Text.RegularExpressions;
 
 namespace JalnoRa

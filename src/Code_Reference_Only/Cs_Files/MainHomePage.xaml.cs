@@ -6,7 +6,7 @@ using Kernel_Document_Converter;
 
 namespace JalnoRa
 {
-    public partial class MainHomePage : Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class MainHomePage : Window
     {
         public void funToSetDarkTheme()
         {

@@ -3,14 +3,19 @@ using Microsoft.Win32;
 using Microsoft.Web.WebView2.Core;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
+using System.IO.Packaging;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
+using System.Windows.Xps.Packaging;
 using Window = System.Windows.Window;
 
 namespace JalnoRa
@@ -33,6 +38,70 @@ namespace JalnoRa
         public static bool m_boolConverted = false;
 
         public static bool m_LogReport = false;
+
+        public ObservableCollection<Item> l_FileList = new ObservableCollection<Item>();
+
+        public string m_ViewedFile = "";
+
+        public string m_ViewedFileOriginal = "";
+
+        public Button m_ViewedButton = null;
+
+        public ViewWait m_WaitWindow = null;
+
+        public XpsDocument m_xpdDoc = null;
+
+        #region Controls
+
+        private bool _contentLoaded;
+        internal Button Button_HidePreview;
+        internal Menu menu_Main;
+        internal MenuItem m_File, menu_Add, menu_Exit;
+        internal MenuItem m_View, menu_show, menu_Settings, menu_Default, menu_Purple, menu_SkyBlue, menu_Dark, menu_Pink;
+        internal CheckBox ch_ToolBar;
+        internal RadioButton r_ToolBarDefault, r_ToolBarPurple, r_ToolBarSkyBlue, r_ToolBarDark, r_ToolBarPink;
+        internal MenuItem m_Tools, menu_Log, menu_PageBorder;
+        internal CheckBox ch_LogReport, ch_PageBorder;
+        internal MenuItem m_Help, menu_Help, menu_ActiVate, menu_About, menu_Buy, menu_LI;
+        internal Grid ParentGrid;
+        internal RowDefinition MainGridRow, bottomGridRow;
+        internal Canvas can_DocumentFile, can_DocumentList, can_Preview, can_Footer;
+        internal Button btn_Add, btn_RemoveSel, btn_RemoveAll, btn_Extract, btn_Convert;
+        internal Label lbl_Added, lbl_Selected, lbl_Previewed_File;
+        internal ListView ListData;
+        internal GridView gv_Data;
+        internal CheckBox checkFile;
+        internal GridViewColumn gv_Column10, gv_Column11;
+        internal TextBlock TFNB, TextPageStatus;
+        internal StatusBar status_bar;
+        internal StatusBarItem staus_Page;
+        internal DocumentViewer docViewer;
+        internal ScrollViewer PDF_Grid;
+        internal Microsoft.Web.WebView2.Wpf.WebView2 PDFViewer;
+        internal Hyperlink hp_link;
+
+        #endregion
+
+        public MainHomePage()
+        {
+            InitializeComponent();
+
+            ListData.ItemsSource = l_FileList;
+
+            m_TempDirectory = Path.Combine(Path.GetTempPath(), "ObvezaDocumentConverter_" + Path.GetRandomFileName());
+            Directory.CreateDirectory(m_TempDirectory);
+
+            this.Title = CForLaunchUp.m_AppNameView;
+            if (!CForLaunchUp.m_bFreeVersion && !CForLaunchUp.m_bExpiredVersion)
+            {
+                menu_Buy.Visibility = Visibility.Collapsed;
+                menu_LI.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                menu_LI.Visibility = Visibility.Collapsed;
+            }
+        }
 
         #region Layout
 
@@ -725,13 +794,14 @@ namespace JalnoRa
 
         #endregion
 
-        public async void FunctionToPreview(string str)
+        public async void StartWebView(string str)
         {
             try
             {
                 str = funToVerifyLongPath(str);
 
                 FileInfo f_Info = new FileInfo(str);
+                await PDFViewer.EnsureCoreWebView2Async();
 
                 PDFViewer.CoreWebView2.Settings.HiddenPdfToolbarItems = CoreWebView2PdfToolbarItems.Save | CoreWebView2PdfToolbarItems.MoreSettings;
                 PDFViewer.CoreWebView2.Navigate(new Uri(f_Info.FullName).ToString());
@@ -767,6 +837,276 @@ namespace JalnoRa
 
         private void Button_HidePreview_Click(object sender, RoutedEventArgs e)
         {
+            if (can_Preview.Visibility == Visibility.Visible)
+            {
+                can_Preview.Visibility = Visibility.Collapsed;
+                Button_HidePreview.Content = "Show Preview";
+            }
+            else
+            {
+                can_Preview.Visibility = Visibility.Visible;
+                Button_HidePreview.Content = "Hide Preview";
+            }
+        }
+
+        #endregion
+
+        #region Preview Helpers
+
+        public async void StartWebViewBlank()
+        {
+            try
+            {
+                await PDFViewer.EnsureCoreWebView2Async();
+                PDFViewer.CoreWebView2.Navigate("about:blank");
+            }
+            catch (Exception ex)
+            {
+                string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(content);
+            }
+        }
+
+        /// <summary>
+        /// Worker thread: writes an XPS copy of the OpenXPS file m_ViewedFileOriginal into the temp folder.
+        /// </summary>
+        public void funToConOXPStoXPS()
+        {
+            try
+            {
+                string strXps = Path.Combine(m_TempDirectory, Path.GetRandomFileName() + ".xps");
+                using (ZipArchive oxps = ZipFile.OpenRead(funToVerifyLongPath(m_ViewedFileOriginal)))
+                using (ZipArchive xps = ZipFile.Open(strXps, ZipArchiveMode.Create))
+                {
+                    foreach (ZipArchiveEntry entry in oxps.Entries)
+                    {
+                        using (Stream input = entry.Open())
+                        using (Stream output = xps.CreateEntry(entry.FullName).Open())
+                        {
+                            string ext = Path.GetExtension(entry.FullName).ToLower();
+                            if (ext == ".rels" || ext == ".xml" || ext == ".fdseq" || ext == ".fdoc" || ext == ".fpage" || ext == ".dict" || ext == ".struct" || ext == ".frag")
+                            {
+                                string markup = new StreamReader(input).ReadToEnd();
+                                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(markup.Replace("http://schemas.openxps.org/oxps/v1.0", "http://schemas.microsoft.com/xps/2005/06"));
+                                output.Write(bytes, 0, bytes.Length);
+                            }
+                            else
+                            {
+                                input.CopyTo(output);
+                            }
+                        }
+                    }
+                }
+                m_ViewedFile = strXps;
+            }
+            catch (Exception ex)
+            {
+                string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(content);
+            }
+
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                try
+                {
+                    m_boolConverted = true;
+                    this.m_WaitWindow.Close();
+                }
+                catch (Exception ex)
+                {
+                    string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                    WriteLog(content);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Releases the shown preview; m_ViewedFileOriginal and m_ViewedFile stay for funToLoadLastDoc.
+        /// </summary>
+        public void FunToCloseDoc()
+        {
+            try
+            {
+                if (m_xpdDoc != null)
+                {
+                    Uri str_Uri = m_xpdDoc.Uri;
+                    m_xpdDoc.Close();
+                    if (PackageStore.GetPackage(str_Uri) != null)
+                    {
+                        PackageStore.RemovePackage(str_Uri);
+                    }
+                    docViewer.Document = null;
+                    m_xpdDoc = null;
+                }
+                else
+                {
+                    StartWebViewBlank();
+                }
+            }
+            catch (Exception ex)
+            {
+                string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(content);
+            }
+        }
+
+        /// <summary>
+        /// Shows the last previewed file again, in the viewer its extension needs.
+        /// </summary>
+        public void funToLoadLastDoc()
+        {
+            try
+            {
+                string strFile = m_ViewedFile != "" ? m_ViewedFile : m_ViewedFileOriginal;
+                string ext = Path.GetExtension(strFile).ToUpper();
+                if (ext == ".XPS")
+                {
+                    m_xpdDoc = new XpsDocument(strFile, FileAccess.Read);
+                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
+                }
+                else if (ext == ".PDF")
+                {
+                    StartWebView(strFile);
+                }
+                else if (ext == ".HTML" || ext == ".XHTML")
+                {
+                    StartWebViewHTML(strFile);
+                }
+            }
+            catch (Exception ex)
+            {
+                string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(content);
+            }
+        }
+
+        private void docViewer_Loaded(object sender, RoutedEventArgs e)
+        {
+            docViewer.ShowPageBorders = CForLaunchUp.m_PageBorder == "True";
+        }
+
+        private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                if (docViewer.Document != null)
+                {
+                    docViewer.Print();
+                }
+            }
+            catch (Exception ex)
+            {
+                string content = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(content);
+            }
+        }
+
+        #endregion
+
+        #region File List Helpers
+
+        public string funToReturnNamefromStactPanel(StackPanel sp)
+        {
+            foreach (object child in sp.Children)
+            {
+                if (child is Label lbl)
+                {
+                    return lbl.Content.ToString();
+                }
+            }
+            return null;
+        }
+
+        public void FindCheckedNodes(List<string> l_Checked)
+        {
+            foreach (Item item in l_FileList)
+            {
+                if (item.b_Check)
+                {
+                    l_Checked.Add(funToReturnNamefromStactPanel((StackPanel)item.str_Name.Content));
+                }
+            }
+        }
+
+        private void checkFile_Checked(object sender, RoutedEventArgs e)
+        {
+            funToCheckAll(true);
+        }
+
+        private void checkFile_Unchecked(object sender, RoutedEventArgs e)
+        {
+            funToCheckAll(false);
+        }
+
+        private void funToCheckAll(bool bCheck)
+        {
+            foreach (Item item in l_FileList)
+            {
+                item.b_Check = bCheck;
+            }
+            ListData.Items.Refresh();
+            funToUpdateSelected();
+        }
+
+        /// <summary>
+        /// The list without the files still locked after Skip: encrypted, with no password in m_filePassword.
+        /// </summary>
+        public List<string> funToReturnAfterSkip(List<string> l_Files)
+        {
+            List<string> l_Unlocked = new List<string>();
+            foreach (string file in l_Files)
+            {
+                if (m_filePassword.Any(arr => arr[0] == file))
+                {
+                    l_Unlocked.Add(file);
+                    continue;
+                }
+
+                string ext = Path.GetExtension(file).ToUpper();
+                bool bEncrypted = false;
+                if (ext == ".DOCX" || ext == ".DOC" || ext == ".ODT")
+                {
+                    bEncrypted = Aspose.Words.FileFormatUtil.DetectFileFormat(file).IsEncrypted;
+                }
+                else if (ext == ".PPTX" || ext == ".PPT")
+                {
+                    bEncrypted = Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(file).IsEncrypted;
+                }
+                else if (ext == ".XLSX" || ext == ".XLS" || ext == ".ODS")
+                {
+                    bEncrypted = Aspose.Cells.FileFormatUtil.DetectFileFormat(file).IsEncrypted;
+                }
+                else if (ext == ".PDF")
+                {
+                    bEncrypted = new Aspose.Pdf.Facades.PdfFileInfo(file).IsEncrypted;
+                }
+
+                if (!bEncrypted)
+                {
+                    l_Unlocked.Add(file);
+                }
+            }
+            return l_Unlocked;
+        }
+
+        /// <summary>
+        /// Appends to the log file in the user's local application-data folder while Log Report is on.
+        /// </summary>
+        public void WriteLog(string strLog)
+        {
+            if (!m_LogReport)
+            {
+                return;
+            }
+            try
+            {
+                string strFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obveza Document Converter");
+                Directory.CreateDirectory(strFolder);
+                File.AppendAllText(Path.Combine(strFolder, "Log.txt"), strLog);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         #endregion

@@ -16,7 +16,6 @@ using System.Windows.Xps.Packaging;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using System.Windows.Documents;
-using Aspose.Words.Fonts;
 using System.IO.Packaging;
 
 
@@ -24,16 +23,6 @@ namespace JalnoRa
 {
     public partial class MainHomePage : Window
     {
-
-        #region UiList_and_SimpleList_Structure
-
-        public class Item
-        {
-            public Button str_Name { get; set; } = null!;
-            public bool b_Check { get; set; } = false;
-        }
-
-        #endregion
 
         #region Remove_and_Removeall_files_listbox
 

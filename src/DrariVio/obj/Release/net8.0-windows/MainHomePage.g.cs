@@ -11,7 +11,7 @@ namespace JalnoRa {
     /// <summary>
     /// MainHomePage
     /// </summary>
-    public partial class MainHomePage : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class MainHomePage : System.Windows.Window {
         
         private void Button_Click(object sender, System.Windows.RoutedEventArgs e) {
             try

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace JalnoRa
+{
+    public partial class LicenseInfo : Window
+    {
+    }
+}

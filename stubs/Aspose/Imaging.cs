@@ -1,0 +1,37 @@
+// Stand-in for Aspose.Imaging (see StubFile.cs): the members the program calls, under their real names.
+// It renders nothing: an image keeps the bytes it loaded and writes them when saved.
+using Aspose.Imaging.ImageOptions;
+
+namespace Aspose.Imaging
+{
+    public abstract class ImageOptionsBase
+    {
+    }
+
+    public class Image
+    {
+        private readonly byte[] m_Data;
+
+        private Image(byte[] data)
+        {
+            m_Data = data;
+        }
+
+        public static Image Load(string filePath)
+        {
+            return new Image(StubFile.Load(filePath, null));
+        }
+
+        public void Save(string filePath, ImageOptionsBase options)
+        {
+            StubFile.Write(m_Data, filePath);
+        }
+    }
+}
+
+namespace Aspose.Imaging.ImageOptions
+{
+    public class PdfOptions : ImageOptionsBase
+    {
+    }
+}
