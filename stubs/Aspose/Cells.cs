@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Cells (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: a workbook keeps the bytes it loaded and writes them when saved.
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 
 namespace Aspose.Cells
@@ -13,6 +14,12 @@ namespace Aspose.Cells
         Excel97To2003,
         MHtml,
         Ods
+    }
+
+    public enum SaveFormat
+    {
+        Pdf,
+        Excel97To2003
     }
 
     public class LoadOptions
@@ -92,11 +99,27 @@ namespace Aspose.Cells
             Worksheets.Add(new Worksheet());
         }
 
+        public Workbook(Stream stream)
+        {
+            m_Data = StubFile.Read(stream);
+            Worksheets.Add(new Worksheet());
+        }
+
         public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
 
         public void Save(string fileName, SaveOptions saveOptions)
         {
             StubFile.Write(m_Data, fileName);
+        }
+
+        public void Save(string fileName, SaveFormat saveFormat)
+        {
+            StubFile.Write(m_Data, fileName);
+        }
+
+        public void Save(Stream stream, SaveFormat saveFormat)
+        {
+            StubFile.Write(m_Data, stream);
         }
     }
 }

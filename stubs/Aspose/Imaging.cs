@@ -1,5 +1,6 @@
 // Stand-in for Aspose.Imaging (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: an image keeps the bytes it loaded and writes them when saved.
+using System.IO;
 using Aspose.Imaging.ImageOptions;
 
 namespace Aspose.Imaging
@@ -25,6 +26,11 @@ namespace Aspose.Imaging
         public void Save(string filePath, ImageOptionsBase options)
         {
             StubFile.Write(m_Data, filePath);
+        }
+
+        public void Save(Stream stream, ImageOptionsBase optionsBase)
+        {
+            StubFile.Write(m_Data, stream);
         }
     }
 }

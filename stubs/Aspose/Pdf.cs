@@ -1,12 +1,20 @@
 // Stand-in for Aspose.Pdf (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: a document keeps the bytes it loaded and writes them when saved; its page
-// count is the number of /Type /Page objects of a PDF, one for any other document.
+// count is the number of /Type /Page objects of a PDF, one for any other document, less the pages deleted.
+using System.IO;
+using System.Linq;
 
 namespace Aspose.Pdf
 {
     public enum SaveFormat
     {
-        Pdf
+        Pdf,
+        Doc,
+        Xps,
+        Html,
+        DocX,
+        Epub,
+        Pptx
     }
 
     public abstract class LoadOptions
@@ -17,6 +25,30 @@ namespace Aspose.Pdf
     {
     }
 
+    public class XpsLoadOptions : LoadOptions
+    {
+    }
+
+    public class HtmlLoadOptions : LoadOptions
+    {
+    }
+
+    public abstract class SaveOptions
+    {
+    }
+
+    public class ExcelSaveOptions : SaveOptions
+    {
+        public enum ExcelFormat
+        {
+            XLSX,
+            CSV,
+            ODS
+        }
+
+        public ExcelFormat Format { get; set; }
+    }
+
     public class PageCollection
     {
         internal PageCollection(int count)
@@ -25,6 +57,12 @@ namespace Aspose.Pdf
         }
 
         public int Count { get; private set; }
+
+        // Deletes the pages whose numbers (from 1) are given.
+        public void Delete(int[] pages)
+        {
+            Count -= pages.Distinct().Count(page => page >= 1 && page <= Count);
+        }
     }
 
     public class Document
@@ -41,11 +79,32 @@ namespace Aspose.Pdf
         {
         }
 
+        public Document(Stream input)
+        {
+            m_Data = StubFile.Read(input);
+            Pages = new PageCollection(StubFile.PageCount(m_Data));
+        }
+
         public PageCollection Pages { get; }
 
         public void Save(string outputFileName, SaveFormat format)
         {
             StubFile.Write(m_Data, outputFileName);
+        }
+
+        public void Save(Stream outputStream, SaveFormat format)
+        {
+            StubFile.Write(m_Data, outputStream);
+        }
+
+        public void Save(string outputFileName, SaveOptions options)
+        {
+            StubFile.Write(m_Data, outputFileName);
+        }
+
+        public void Save(Stream outputStream, SaveOptions options)
+        {
+            StubFile.Write(m_Data, outputStream);
         }
     }
 }

@@ -64,9 +64,19 @@ namespace Aspose.Slides
             m_Data = StubFile.Load(file, loadOptions.Password);
         }
 
+        public Presentation(Stream stream)
+        {
+            m_Data = StubFile.Read(stream);
+        }
+
         public void Save(string fname, SaveFormat format)
         {
             StubFile.Write(m_Data, fname);
+        }
+
+        public void Save(Stream stream, SaveFormat format)
+        {
+            StubFile.Write(m_Data, stream);
         }
     }
 }
@@ -75,6 +85,7 @@ namespace Aspose.Slides.Export
 {
     public enum SaveFormat
     {
-        Pdf
+        Pdf,
+        Ppt
     }
 }

@@ -16,9 +16,21 @@ namespace Aspose
     {
         private static readonly byte[] s_OleSignature = { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 };
 
+        internal static byte[] Read(Stream stream)
+        {
+            MemoryStream memory = new MemoryStream();
+            stream.CopyTo(memory);
+            return memory.ToArray();
+        }
+
         internal static void Write(byte[] data, string fileName)
         {
             File.WriteAllBytes(fileName, data);
+        }
+
+        internal static void Write(byte[] data, Stream stream)
+        {
+            stream.Write(data, 0, data.Length);
         }
 
         // Reads a file that may be encrypted: without a password an encrypted file is refused.

@@ -1,6 +1,8 @@
 // Stand-in for Aspose.Words (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: a document keeps the bytes it loaded and writes them when saved.
+using System.IO;
 using Aspose.Words.Loading;
+using Aspose.Words.Saving;
 
 namespace Aspose.Words
 {
@@ -12,12 +14,26 @@ namespace Aspose.Words
         Odt,
         Rtf,
         Mobi,
-        Mhtml
+        Mhtml,
+        Html,
+        Pdf
     }
 
     public enum SaveFormat
     {
-        Pdf
+        Pdf,
+        Odt,
+        Rtf,
+        Text,
+        Mhtml,
+        OpenXps,
+        Jpeg,
+        Bmp,
+        Emf,
+        Tiff,
+        Png,
+        Gif,
+        Svg
     }
 
     public class FileFormatInfo
@@ -42,7 +58,22 @@ namespace Aspose.Words
             m_Data = StubFile.Load(fileName, loadOptions.Password);
         }
 
+        public Document(Stream stream, LoadOptions loadOptions)
+        {
+            m_Data = StubFile.Read(stream);
+        }
+
         public void Save(string fileName, SaveFormat saveFormat)
+        {
+            StubFile.Write(m_Data, fileName);
+        }
+
+        public void Save(Stream stream, SaveFormat saveFormat)
+        {
+            StubFile.Write(m_Data, stream);
+        }
+
+        public void Save(string fileName, SaveOptions saveOptions)
         {
             StubFile.Write(m_Data, fileName);
         }
@@ -68,6 +99,26 @@ namespace Aspose.Words.Saving
     public enum PdfCompliance
     {
         Pdf17
+    }
+
+    public abstract class SaveOptions
+    {
+    }
+
+    public class PageSet
+    {
+        public PageSet(params int[] pages)
+        {
+        }
+    }
+
+    public class ImageSaveOptions : SaveOptions
+    {
+        public ImageSaveOptions(SaveFormat saveFormat)
+        {
+        }
+
+        public PageSet PageSet { get; set; }
     }
 
     public class PdfSaveOptions
