@@ -12,6 +12,7 @@ namespace JalnoRa
 {
     /// <summary>
     /// Converts each file of MainHomePage.m_List to m_DestinationType on a worker thread.
+    /// Extract_Process runs in the same window, with its own work on each file.
     /// </summary>
     public partial class Convert_Process : Window
     {
@@ -23,9 +24,11 @@ namespace JalnoRa
         public bool m_FollowHierarchy = false;
         public bool m_HtmlToPdf2nd = false;
 
+        protected string m_strWorking = "Converting: ";
+        protected string m_strDone = "Converted";
         private volatile bool m_bStop = false;
         private bool m_bRunning = true;
-        private int m_nConverted = 0;
+        private int m_nDone = 0;
         private int m_nFailed = 0;
         private int m_nSkipped = 0;
 
@@ -37,11 +40,11 @@ namespace JalnoRa
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             this.Title = CForLaunchUp.m_AppNameView;
-            Thread thread = new Thread(funToConvertFiles);
+            Thread thread = new Thread(funToRunFiles);
             thread.Start();
         }
 
-        private void funToConvertFiles()
+        private void funToRunFiles()
         {
             foreach (string file in MainHomePage.m_List)
             {
@@ -49,12 +52,12 @@ namespace JalnoRa
                 {
                     break;
                 }
-                Application.Current.Dispatcher.Invoke(() => tb_File.Text = "Converting: " + file);
+                Application.Current.Dispatcher.Invoke(() => tb_File.Text = m_strWorking + file);
                 try
                 {
-                    if (funToProcessFile(file, m_SkipAdditional, funToConvertFile))
+                    if (funToProcessFile(file))
                     {
-                        m_nConverted++;
+                        m_nDone++;
                     }
                     else
                     {
@@ -66,20 +69,20 @@ namespace JalnoRa
                     m_nFailed++;
                     Application.Current.Dispatcher.Invoke(() => lb_Failed.Items.Add(file + ": " + ex.Message));
                 }
-                Application.Current.Dispatcher.Invoke(() => tb_Counts.Text = "Converted: " + m_nConverted + "   Failed: " + m_nFailed + "   Skipped: " + m_nSkipped);
+                Application.Current.Dispatcher.Invoke(() => tb_Counts.Text = m_strDone + ": " + m_nDone + "   Failed: " + m_nFailed + "   Skipped: " + m_nSkipped);
             }
 
             CForLaunchUp.funToSaveUsedFiles();
             Application.Current.Dispatcher.Invoke(() =>
             {
-                tb_File.Text = (m_bStop ? "Stopped. " : "Finished. ") + m_nConverted + " converted, " + m_nFailed + " failed, " + m_nSkipped + " skipped.";
+                tb_File.Text = (m_bStop ? "Stopped. " : "Finished. ") + m_nDone + " " + m_strDone.ToLower() + ", " + m_nFailed + " failed, " + m_nSkipped + " skipped.";
                 b_Stop.IsEnabled = false;
                 b_Close.IsEnabled = true;
                 m_bRunning = false;
             });
         }
 
-        private bool funToConvertFile(string file)
+        protected virtual bool funToWorkFile(string file)
         {
             Aspose.Pdf.Document pdf = funToLoadPages(file, m_PageFilterType, m_PageFilter, m_HtmlToPdf2nd);
             if (pdf == null)
@@ -193,9 +196,9 @@ namespace JalnoRa
 
         /// <summary>
         /// Loads one source as the preview loads it and returns it as a PDF with only the pages the filter keeps;
-        /// null when none is left. Extract_Process loads its sources here too.
+        /// null when none is left.
         /// </summary>
-        public static Aspose.Pdf.Document funToLoadPages(string file, string strPageFilterType, string strPageFilter, bool bHtmlToPdf2nd)
+        protected static Aspose.Pdf.Document funToLoadPages(string file, string strPageFilterType, string strPageFilter, bool bHtmlToPdf2nd)
         {
             string ext = Path.GetExtension(file).ToUpper();
             string strPassword = null;
@@ -308,7 +311,7 @@ namespace JalnoRa
         /// <summary>
         /// The destination folder of a source: m_DestinationPath, under the source's folder path (less its root) when following the hierarchy.
         /// </summary>
-        public static string funToOutputFolder(string file, string strDestinationPath, bool bFollowHierarchy)
+        protected static string funToOutputFolder(string file, string strDestinationPath, bool bFollowHierarchy)
         {
             string strFolder = strDestinationPath;
             if (bFollowHierarchy)
@@ -323,7 +326,7 @@ namespace JalnoRa
         /// <summary>
         /// name.ext in the folder, or name (1).ext, name (2).ext ... when it exists: nothing is overwritten.
         /// </summary>
-        public static string funToFreePath(string strFolder, string strName, string strExt)
+        protected static string funToFreePath(string strFolder, string strName, string strExt)
         {
             string strPath = Path.Combine(strFolder, strName + strExt);
             for (int i = 1; File.Exists(strPath); i++)
@@ -334,11 +337,11 @@ namespace JalnoRa
         }
 
         /// <summary>
-        /// Runs funToWork on one file against the credits. A file's key is its path + "_" + its size; a new key
-        /// counts against the licence (m_UsedFiles) or the free credit (m_UsedFilesFree, 50 at most). False: skipped,
-        /// because the file is new and no credit remains after Continue, or because funToWork kept no page.
+        /// Works on one file against the credits. A file's key is its path + "_" + its size; a new key counts
+        /// against the licence (m_UsedFiles) or the free credit (m_UsedFilesFree, 50 at most). False: skipped,
+        /// because the file is new and no credit remains after Continue, or because no page was kept.
         /// </summary>
-        public static bool funToProcessFile(string file, bool bSkipAdditional, Func<string, bool> funToWork)
+        private bool funToProcessFile(string file)
         {
             string strKey = file + "_" + new FileInfo(file).Length.ToString();
             bool bFree = CForLaunchUp.m_bFreeVersion || CForLaunchUp.m_bExpiredVersion;
@@ -346,11 +349,11 @@ namespace JalnoRa
             int nCredit = bFree ? 50 : CForLaunchUp.m_nTotalSource;
             bool bNew = !l_Used.Contains(strKey);
 
-            if (bNew && bSkipAdditional && l_Used.Count >= nCredit)
+            if (bNew && m_SkipAdditional && l_Used.Count >= nCredit)
             {
                 return false;
             }
-            if (!funToWork(file))
+            if (!funToWorkFile(file))
             {
                 return false;
             }

@@ -1,8 +1,12 @@
 // Stand-in for Aspose.Pdf (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: a document keeps the bytes it loaded and writes them when saved; its page
 // count is the number of /Type /Page objects of a PDF, one for any other document, less the pages deleted.
+// It reads no text from a PDF's pages; a document that is not a PDF (its source's bytes, passed through
+// unconverted) has its text on its one page when those bytes are text.
 using System.IO;
 using System.Linq;
+using System.Text;
+using Aspose.Pdf.Text;
 
 namespace Aspose.Pdf
 {
@@ -49,14 +53,42 @@ namespace Aspose.Pdf
         public ExcelFormat Format { get; set; }
     }
 
+    public class Page
+    {
+        private readonly string m_Text;
+
+        internal Page(string text)
+        {
+            m_Text = text;
+        }
+
+        public void Accept(TextAbsorber visitor)
+        {
+            visitor.Text = m_Text;
+        }
+    }
+
     public class PageCollection
     {
-        internal PageCollection(int count)
+        private readonly byte[] m_Data;
+
+        internal PageCollection(byte[] data)
         {
-            Count = count;
+            m_Data = data;
+            Count = StubFile.PageCount(data);
         }
 
         public int Count { get; private set; }
+
+        // Pages are numbered from 1.
+        public Page this[int index]
+        {
+            get
+            {
+                bool bText = !StubFile.Latin1(m_Data).StartsWith("%PDF") && !m_Data.Contains((byte)0);
+                return new Page(bText ? Encoding.UTF8.GetString(m_Data) : "");
+            }
+        }
 
         // Deletes the pages whose numbers (from 1) are given.
         public void Delete(int[] pages)
@@ -72,7 +104,7 @@ namespace Aspose.Pdf
         public Document(string filename, string password)
         {
             m_Data = StubFile.Load(filename, password);
-            Pages = new PageCollection(StubFile.PageCount(m_Data));
+            Pages = new PageCollection(m_Data);
         }
 
         public Document(string filename, LoadOptions options) : this(filename, (string)null)
@@ -82,7 +114,7 @@ namespace Aspose.Pdf
         public Document(Stream input)
         {
             m_Data = StubFile.Read(input);
-            Pages = new PageCollection(StubFile.PageCount(m_Data));
+            Pages = new PageCollection(m_Data);
         }
 
         public PageCollection Pages { get; }
@@ -106,6 +138,14 @@ namespace Aspose.Pdf
         {
             StubFile.Write(m_Data, outputStream);
         }
+    }
+}
+
+namespace Aspose.Pdf.Text
+{
+    public class TextAbsorber
+    {
+        public string Text { get; internal set; } = "";
     }
 }
 
