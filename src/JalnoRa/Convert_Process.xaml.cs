@@ -164,11 +164,11 @@ namespace JalnoRa
             Aspose.Words.SaveFormat format;
             switch (m_DestinationType)
             {
-                case "ODT": format = Aspose.Words.SaveFormat.Odt; break;
-                case "RTF": format = Aspose.Words.SaveFormat.Rtf; break;
-                case "TXT": format = Aspose.Words.SaveFormat.Text; break;
-                case "MHTML": format = Aspose.Words.SaveFormat.Mhtml; break;
-                case "OXPS": format = Aspose.Words.SaveFormat.OpenXps; break;
+                case "ODT": doc.Save(funToFreePath(strFolder, strName, strExt), Aspose.Words.SaveFormat.Odt); return;
+                case "RTF": doc.Save(funToFreePath(strFolder, strName, strExt), Aspose.Words.SaveFormat.Rtf); return;
+                case "TXT": doc.Save(funToFreePath(strFolder, strName, strExt), Aspose.Words.SaveFormat.Text); return;
+                case "MHTML": doc.Save(funToFreePath(strFolder, strName, strExt), Aspose.Words.SaveFormat.Mhtml); return;
+                case "OXPS": doc.Save(funToFreePath(strFolder, strName, strExt), Aspose.Words.SaveFormat.OpenXps); return;
                 case "JPEG":
                 case "JPG": format = Aspose.Words.SaveFormat.Jpeg; break;
                 case "BMP": format = Aspose.Words.SaveFormat.Bmp; break;
@@ -180,12 +180,6 @@ namespace JalnoRa
                 default: throw new NotSupportedException("Unknown destination type: " + m_DestinationType);
             }
 
-            if (format == Aspose.Words.SaveFormat.Odt || format == Aspose.Words.SaveFormat.Rtf || format == Aspose.Words.SaveFormat.Text
-                || format == Aspose.Words.SaveFormat.Mhtml || format == Aspose.Words.SaveFormat.OpenXps)
-            {
-                doc.Save(funToFreePath(strFolder, strName, strExt), format);
-                return;
-            }
             for (int i = 0; i < pdf.Pages.Count; i++)
             {
                 Aspose.Words.Saving.ImageSaveOptions options = new Aspose.Words.Saving.ImageSaveOptions(format);
