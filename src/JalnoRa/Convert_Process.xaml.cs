@@ -95,36 +95,16 @@ namespace JalnoRa
             string strExt = "." + m_DestinationType.ToLower();
             switch (m_DestinationType)
             {
-                case "PDF":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Pdf);
-                    break;
-                case "DOCX":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.DocX);
-                    break;
-                case "DOC":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Doc);
-                    break;
-                case "EPUB":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Epub);
-                    break;
-                case "XPS":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Xps);
-                    break;
-                case "HTML":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Html);
-                    break;
-                case "PPTX":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Pptx);
-                    break;
-                case "XLSX":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.XLSX });
-                    break;
-                case "ODS":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.ODS });
-                    break;
-                case "CSV":
-                    pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.CSV });
-                    break;
+                case "PDF": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Pdf); break;
+                case "DOCX": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.DocX); break;
+                case "DOC": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Doc); break;
+                case "EPUB": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Epub); break;
+                case "XPS": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Xps); break;
+                case "HTML": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Html); break;
+                case "PPTX": pdf.Save(funToFreePath(strFolder, strName, strExt), Aspose.Pdf.SaveFormat.Pptx); break;
+                case "XLSX": pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.XLSX }); break;
+                case "ODS": pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.ODS }); break;
+                case "CSV": pdf.Save(funToFreePath(strFolder, strName, strExt), new Aspose.Pdf.ExcelSaveOptions { Format = Aspose.Pdf.ExcelSaveOptions.ExcelFormat.CSV }); break;
                 case "XLS":
                     using (MemoryStream xlsx = new MemoryStream())
                     {
