@@ -223,7 +223,8 @@ namespace JalnoRa
                             {
                                 if (m_filePassword.Count > 1)
                                 {
-                                    this.btn_Prev.IsEnabled = false;
+                                    this.btn_Prev.IsEnabled = iPreviewed > 0;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
                                 }
                                 else
                                 {
@@ -282,7 +283,8 @@ namespace JalnoRa
                                 {
                                     if (m_filePassword.Count > 1)
                                     {
-                                        this.btn_Prev.IsEnabled = false;
+                                        this.btn_Prev.IsEnabled = iPreviewed > 0;
+                                        this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
                                     }
                                     else
                                     {
@@ -349,7 +351,8 @@ namespace JalnoRa
                             {
                                 if (m_filePassword.Count > 1)
                                 {
-                                    this.btn_Prev.IsEnabled = false;
+                                    this.btn_Prev.IsEnabled = iPreviewed > 0;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
                                 }
                                 else
                                 {
@@ -406,7 +409,8 @@ namespace JalnoRa
                                 {
                                     if (m_filePassword.Count > 1)
                                     {
-                                        this.btn_Prev.IsEnabled = false;
+                                        this.btn_Prev.IsEnabled = iPreviewed > 0;
+                                        this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
                                     }
                                     else
                                     {
@@ -736,7 +740,8 @@ namespace JalnoRa
 
                                 if (m_filePassword.Count > 1)
                                 {
-                                    this.btn_Prev.IsEnabled = false;
+                                    this.btn_Prev.IsEnabled = iPreviewed > 0;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
                                 }
                                 else
                                 {
@@ -752,7 +757,7 @@ namespace JalnoRa
                                 }
                                 else
                                 {
-                                    iPreviewed -= 1;
+                                    iPreviewed = m_filePassword.Count - 1;
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
                                     funtoDisplayInfo(m_filePassword[iPreviewed]);
                                 }
