@@ -292,7 +292,7 @@ namespace JalnoRa
         {
             try
             {
-                m_ChoosedFile = FindFiles(m_directoryPath, m_searchPattern).ToList();
+                m_ChoosedFile = (FindFiles(m_directoryPath, m_searchPattern) ?? new string[0]).ToList();
                 Application.Current.Dispatcher.Invoke(delegate
                 {
                     try
