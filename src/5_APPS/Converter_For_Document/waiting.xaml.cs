@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -34,7 +35,11 @@ namespace JalnoRa
                 searchPattern = searchPattern.Replace("Document Files |", "");
                 if (Path.GetPathRoot(directoryPath) == directoryPath && DriveInfo.GetDrives().Any(d => d.RootDirectory.FullName == directoryPath))
                 {
-                    sourceFiles.AddRange(Directory.GetFiles(directoryPath, searchPattern));
+                    string[] rootPats = searchPattern.Split(';');
+                    for (int t = 0; t < rootPats.Length - 1; t++)
+                    {
+                        sourceFiles.AddRange(Directory.GetFiles(directoryPath, rootPats[t]));
+                    }
                     string[] subDirs = Directory.GetDirectories(directoryPath);
                     foreach (string folder in subDirs)
                     {
@@ -93,8 +98,27 @@ namespace JalnoRa
         {
             try
             {
-                m_strSearchedFiles = FindFiles(m_directoryPath, m_searchPattern).ToList();
-                Close();
+                Thread thread = new Thread(() =>
+                {
+                    try
+                    {
+                        m_strSearchedFiles = (FindFiles(m_directoryPath, m_searchPattern) ?? new string[0]).ToList();
+                        Application.Current.Dispatcher.Invoke(delegate
+                        {
+                            try
+                            {
+                                Close();
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        });
+                    }
+                    catch (Exception)
+                    {
+                    }
+                });
+                thread.Start();
             }
             catch (Exception)
             {
