@@ -23,7 +23,7 @@ using Kernel_Document_Converter;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for MainHomePage.xaml
+    /// Interaction logic for MainHomePage
     /// </summary>
     public partial class MainHomePage : Window
     {

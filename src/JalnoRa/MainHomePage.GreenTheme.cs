@@ -16,7 +16,7 @@ using System.Windows.Media;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for HomePage.xaml
+    /// Interaction logic for MainHomePage
     /// </summary>
     public partial class MainHomePage : Window
     {

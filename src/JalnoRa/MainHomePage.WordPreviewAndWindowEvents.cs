@@ -19,7 +19,7 @@ using LoadFormat = Aspose.Words.LoadFormat;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for MainHomePage.xaml
+    /// Interaction logic for MainHomePage
     /// </summary>
     public partial class MainHomePage : Window
     {

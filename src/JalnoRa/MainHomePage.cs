@@ -21,7 +21,7 @@ using Window = System.Windows.Window;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for MainHomePage.xaml
+    /// Interaction logic for MainHomePage
     /// </summary>
     public partial class MainHomePage : Window
     {

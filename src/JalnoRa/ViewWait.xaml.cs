@@ -9,7 +9,7 @@ using System.Windows.Media;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for viewwait.xaml
+    /// Interaction logic for ViewWait.xaml
     /// </summary>
     public partial class ViewWait : Window
     {

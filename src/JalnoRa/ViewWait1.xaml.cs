@@ -12,7 +12,7 @@ using System.Windows.Media;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for viewwait1.xaml
+    /// Interaction logic for ViewWait1.xaml
     /// </summary>
     public partial class ViewWait1 : Window
     {

@@ -11,7 +11,7 @@ using System.Windows.Controls;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for waiting.xaml
+    /// Interaction logic for Waiting.xaml
     /// </summary>
     public partial class Waiting : Window
     {

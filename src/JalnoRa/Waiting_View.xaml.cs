@@ -5,7 +5,7 @@ using System.Windows;
 namespace JalnoRa
 {
     /// <summary>
-    /// Interaction logic for waiting_view.xaml
+    /// Interaction logic for Waiting_View.xaml
     /// </summary>
     public partial class Waiting_View : Window
     {
