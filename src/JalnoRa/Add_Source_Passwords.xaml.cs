@@ -236,13 +236,13 @@ namespace JalnoRa
                                 if (m_filePassword.Count > iPreviewed)
                                 {
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
                                 else
                                 {
                                     iPreviewed -= 1;
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
 
                             }
@@ -296,13 +296,13 @@ namespace JalnoRa
                                     if (m_filePassword.Count > iPreviewed)
                                     {
                                         this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                        funToDisplayInfo(m_filePassword[iPreviewed]);
                                     }
                                     else
                                     {
                                         iPreviewed -= 1;
                                         this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                        funToDisplayInfo(m_filePassword[iPreviewed]);
                                     }
 
                                 }
@@ -364,13 +364,13 @@ namespace JalnoRa
                                 if (m_filePassword.Count > iPreviewed)
                                 {
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
                                 else
                                 {
                                     iPreviewed -= 1;
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
 
                             }
@@ -422,13 +422,13 @@ namespace JalnoRa
                                     if (m_filePassword.Count > iPreviewed)
                                     {
                                         this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                        funToDisplayInfo(m_filePassword[iPreviewed]);
                                     }
                                     else
                                     {
                                         iPreviewed -= 1;
                                         this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                        funToDisplayInfo(m_filePassword[iPreviewed]);
                                     }
 
                                 }
@@ -488,12 +488,12 @@ namespace JalnoRa
 
                 this.lblInfoFile.Content = "File 1 of " + m_filePassword.Count.ToString();
 
-                funtoDisplayInfo(m_filePassword[0]);
+                funToDisplayInfo(m_filePassword[0]);
             }
             catch (Exception excp) { }
         }
 
-        public void funtoDisplayInfo(string strName)
+        public void funToDisplayInfo(string strName)
         {
             try
             {
@@ -526,13 +526,13 @@ namespace JalnoRa
                     this.btn_Prev.IsEnabled = false;
                     this.btn_Next.IsEnabled = true;
                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                    funToDisplayInfo(m_filePassword[iPreviewed]);
                 }
                 else
                 {
                     this.btn_Next.IsEnabled = true;
                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                    funToDisplayInfo(m_filePassword[iPreviewed]);
                 }
 
             }
@@ -549,13 +549,13 @@ namespace JalnoRa
                     this.btn_Next.IsEnabled = false;
                     this.btn_Prev.IsEnabled = true;
                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                    funToDisplayInfo(m_filePassword[iPreviewed]);
                 }
                 else
                 {
                     this.btn_Prev.IsEnabled = true;
                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                    funToDisplayInfo(m_filePassword[iPreviewed]);
                 }
 
             }
@@ -753,13 +753,13 @@ namespace JalnoRa
                                 if (m_filePassword.Count > iPreviewed)
                                 {
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
                                 else
                                 {
                                     iPreviewed = m_filePassword.Count - 1;
                                     this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funtoDisplayInfo(m_filePassword[iPreviewed]);
+                                    funToDisplayInfo(m_filePassword[iPreviewed]);
                                 }
 
                             }

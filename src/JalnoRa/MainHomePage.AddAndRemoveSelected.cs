@@ -37,7 +37,7 @@ namespace JalnoRa
                 List<string> l_FileListOld = new List<string>();
                 foreach (Item l_CurrentItemOld in l_FileList)
                 {
-                    l_FileListOld.Add(funToReturnNamefromStactPanel(((StackPanel)(l_CurrentItemOld.str_Name.Content))));
+                    l_FileListOld.Add(funToReturnNameFromStackPanel(((StackPanel)(l_CurrentItemOld.str_Name.Content))));
                 }
 
                 Add_Source m_SourceFiles = new Add_Source();
@@ -166,7 +166,7 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item l_ItemCurrent = l_FileList[0];
-                        string l_NameOnlyFile = funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                        string l_NameOnlyFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
 
                         if (l_NameOnlyFile != null)
                         {
@@ -225,10 +225,10 @@ namespace JalnoRa
                                         {
                                             try
                                             {
-                                                string l_ExtenViewedFile = Path.GetExtension(funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
+                                                string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
                                                 if (l_ExtenViewedFile.ToUpper() == ".OXPS")
                                                 {
-                                                    m_ViewedFileOriginal = funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
                                                     m_boolConverted = false;
                                                     Thread pThrd = new Thread(new ThreadStart(funToConOXPStoXPS));
                                                     pThrd.Start();
@@ -241,7 +241,7 @@ namespace JalnoRa
                                                 }
                                                 else
                                                 {
-                                                    m_ViewedFile = funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                    m_ViewedFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
                                                     m_ViewedFileOriginal = m_ViewedFile;
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
                                                     FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
@@ -271,11 +271,11 @@ namespace JalnoRa
                                     {
                                         try
                                         {
-                                            string l_ExtenViewedFile = Path.GetExtension(funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
+                                            string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
 
                                             if (l_ExtenViewedFile.ToUpper() == ".OXPS")
                                             {
-                                                m_ViewedFileOriginal = funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
                                                 m_boolConverted = false;
                                                 Thread pThrd = new Thread(new ThreadStart(funToConOXPStoXPS));
                                                 pThrd.Start();
@@ -288,7 +288,7 @@ namespace JalnoRa
                                             }
                                             else
                                             {
-                                                m_ViewedFile = funToReturnNamefromStactPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                m_ViewedFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
                                                 m_ViewedFileOriginal = m_ViewedFile;
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
                                                 FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
@@ -523,7 +523,7 @@ namespace JalnoRa
                             Item l_CurrentItem = l_FileList[i];
                             if (l_CurrentItem.b_Check)
                             {
-                                if (funToReturnNamefromStactPanel(((StackPanel)(l_CurrentItem.str_Name.Content))) == m_ViewedFileOriginal)
+                                if (funToReturnNameFromStackPanel(((StackPanel)(l_CurrentItem.str_Name.Content))) == m_ViewedFileOriginal)
                                 {
                                     try
                                     {

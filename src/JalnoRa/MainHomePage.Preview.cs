@@ -24,7 +24,7 @@ namespace JalnoRa {
 
                     if (button.DataContext is Item item)
                     {
-                        string file = funToReturnNamefromStactPanel((StackPanel)item.str_Name.Content);
+                        string file = funToReturnNameFromStackPanel((StackPanel)item.str_Name.Content);
                         if(file != null)
                         {
                             string fileExtension = Path.GetExtension(file);

@@ -36,7 +36,7 @@ namespace JalnoRa
                     {
                         Item l_item = l_FileList[l_Count1];
 
-                        if (funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content) == m_ViewedFileOriginal)
+                        if (funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content) == m_ViewedFileOriginal)
                         {
                             try
                             {
@@ -224,7 +224,7 @@ namespace JalnoRa
                 List<string> list_file = new List<string>();
                 foreach (Item str_Item in l_FileList)
                 {
-                    list_file.Add(funToReturnNamefromStactPanel((StackPanel)str_Item.str_Name.Content));
+                    list_file.Add(funToReturnNameFromStackPanel((StackPanel)str_Item.str_Name.Content));
                 }
 
                 Add_Source File_Add = new Add_Source() { Owner = this };
@@ -340,7 +340,7 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item l_item = l_FileList[0];
-                        string l_Vale = funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content);
+                        string l_Vale = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
                         if (l_Vale != null)
                         {
                             string l_Ext = Path.GetExtension(l_Vale);
@@ -391,9 +391,9 @@ namespace JalnoRa
                                         {
                                             try
                                             {
-                                                if ((Path.GetExtension(funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content)).ToUpper() == ".OXPS"))
+                                                if ((Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content)).ToUpper() == ".OXPS"))
                                                 {
-                                                    m_ViewedFileOriginal = funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content);
+                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
                                                     m_boolConverted = false;
                                                     //thread for converting oxps to xps
                                                     Thread thread1 = new Thread(funToConOXPStoXPS);
@@ -409,7 +409,7 @@ namespace JalnoRa
                                                 }
                                                 else
                                                 {
-                                                    m_ViewedFile = funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content);
+                                                    m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
                                                     m_ViewedFileOriginal = m_ViewedFile;
 
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
@@ -435,9 +435,9 @@ namespace JalnoRa
                                     {
                                         try
                                         {
-                                            if ((Path.GetExtension(funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content)).ToUpper() == ".OXPS"))
+                                            if ((Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content)).ToUpper() == ".OXPS"))
                                             {
-                                                m_ViewedFileOriginal = funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content);
+                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
                                                 m_boolConverted = false;
                                                 //thread for converting oxps to xps
                                                 Thread thread1 = new Thread(funToConOXPStoXPS);
@@ -454,7 +454,7 @@ namespace JalnoRa
                                             }
                                             else
                                             {
-                                                m_ViewedFile = funToReturnNamefromStactPanel((StackPanel)l_item.str_Name.Content);
+                                                m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
                                                 m_ViewedFileOriginal = m_ViewedFile;
 
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);

@@ -228,7 +228,7 @@ namespace JalnoRa
             {
                 foreach (Item item in l_FileList)
                 {
-                    strlist.Add(funToReturnNamefromStactPanel((StackPanel)((Button)item.str_Name).Content));
+                    strlist.Add(funToReturnNameFromStackPanel((StackPanel)((Button)item.str_Name).Content));
                 }
                 Add_Source dialog = new Add_Source();
                 dialog.Owner = this;
@@ -349,7 +349,7 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item fItem = l_FileList[0];
-                        string fName = funToReturnNamefromStactPanel((StackPanel)((Button)fItem.str_Name).Content);
+                        string fName = funToReturnNameFromStackPanel((StackPanel)((Button)fItem.str_Name).Content);
                         if (fName != null)
                         {
                             string extn = Path.GetExtension(fName);
@@ -400,9 +400,9 @@ namespace JalnoRa
                                         {
                                             try
                                             {
-                                                if (Path.GetExtension(funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
+                                                if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
                                                 {
-                                                    m_ViewedFileOriginal = funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
                                                     m_boolConverted = false;
 
                                                     Thread myThread = new Thread(new ThreadStart(funToConOXPStoXPS));
@@ -418,7 +418,7 @@ namespace JalnoRa
                                                 }
                                                 else
                                                 {
-                                                    m_ViewedFile = funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                    m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
                                                     m_ViewedFileOriginal = m_ViewedFile;
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
                                                     System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
@@ -441,9 +441,9 @@ namespace JalnoRa
                                     {
                                         try
                                         {
-                                            if (Path.GetExtension(funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
+                                            if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
                                             {
-                                                m_ViewedFileOriginal = funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
                                                 m_boolConverted = false;
                                                 
                                                 Thread myThread = new Thread(new ThreadStart(funToConOXPStoXPS));
@@ -459,7 +459,7 @@ namespace JalnoRa
                                             }
                                             else
                                             {
-                                                m_ViewedFile = funToReturnNamefromStactPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
                                                 m_ViewedFileOriginal = m_ViewedFile;
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
                                                 System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();

@@ -1005,7 +1005,7 @@ namespace JalnoRa
 
         #region File List Helpers
 
-        public string funToReturnNamefromStactPanel(StackPanel sp)
+        public string funToReturnNameFromStackPanel(StackPanel sp)
         {
             foreach (object child in sp.Children)
             {
@@ -1023,7 +1023,7 @@ namespace JalnoRa
             {
                 if (item.b_Check)
                 {
-                    l_Checked.Add(funToReturnNamefromStactPanel((StackPanel)item.str_Name.Content));
+                    l_Checked.Add(funToReturnNameFromStackPanel((StackPanel)item.str_Name.Content));
                 }
             }
         }
