@@ -33,7 +33,7 @@ namespace JalnoRa
         public static bool m_boolUnlocked;
         public static bool m_boolSkip_Locked;
         int iPreviewed;
-        public List<string> m_filePassword = new List<string>();
+        public List<string> m_LockedFiles = new List<string>();
         public Add_Source_Passwords()
         {
             InitializeComponent();
@@ -185,7 +185,7 @@ namespace JalnoRa
             {
                 if (this.pswdFile.Password != null)
                 {
-                    string strFileType = Path.GetExtension(m_filePassword[iPreviewed]);
+                    string strFileType = Path.GetExtension(m_LockedFiles[iPreviewed]);
                     if (strFileType.ToUpper() == ".DOCX" || strFileType.ToUpper() == ".DOC" || strFileType.ToUpper() == ".ODT")
                     {
                         Aspose.Words.Loading.LoadOptions LoadOption = new Aspose.Words.Loading.LoadOptions();
@@ -203,17 +203,14 @@ namespace JalnoRa
                         }
                         LoadOption.Password = this.pswdFile.Password;
 
-                        Aspose.Words.Document doc = new Aspose.Words.Document(m_filePassword[iPreviewed], LoadOption);
+                        Aspose.Words.Document doc = new Aspose.Words.Document(m_LockedFiles[iPreviewed], LoadOption);
                         if (doc != null)
                         {
-                            string[] astr = new string[2];
-                            astr[0] = m_filePassword[iPreviewed];
-                            astr[1] = this.pswdFile.Password;
-                            MainHomePage.m_filePassword.Add(astr);
+                            MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[iPreviewed], this.pswdFile.Password });
 
-                            m_filePassword.RemoveAt(iPreviewed);
+                            m_LockedFiles.RemoveAt(iPreviewed);
 
-                            if (m_filePassword.Count == 0)
+                            if (m_LockedFiles.Count == 0)
                             {
                                 m_boolUnlocked = true;
                                 MessageBox.Show(this, "Document File's password successfully verified.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -221,10 +218,10 @@ namespace JalnoRa
                             }
                             else
                             {
-                                if (m_filePassword.Count > 1)
+                                if (m_LockedFiles.Count > 1)
                                 {
                                     this.btn_Prev.IsEnabled = iPreviewed > 0;
-                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_LockedFiles.Count - 1;
                                 }
                                 else
                                 {
@@ -232,17 +229,17 @@ namespace JalnoRa
                                     this.btn_Next.IsEnabled = false;
                                 }
 
-                                this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
-                                if (m_filePassword.Count > iPreviewed)
+                                this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
+                                if (m_LockedFiles.Count > iPreviewed)
                                 {
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
                                 else
                                 {
                                     iPreviewed -= 1;
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
 
                             }
@@ -257,8 +254,7 @@ namespace JalnoRa
                     }
                     else if (strFileType.ToUpper() == ".PPTX" || strFileType.ToUpper() == ".PPT")
                     {
-                        Aspose.Slides.IPresentationInfo slidePresentation = null;
-                        slidePresentation = Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(m_filePassword[iPreviewed]);
+                        Aspose.Slides.IPresentationInfo slidePresentation = Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(m_LockedFiles[iPreviewed]);
 
                         // Check is File Protected or Encrypted
                         if (slidePresentation != null && slidePresentation.IsEncrypted == true)
@@ -266,14 +262,11 @@ namespace JalnoRa
                             // Check entered password is right or wrong
                             if (slidePresentation.CheckPassword(this.pswdFile.Password))
                             {
-                                string[] astr = new string[2];
-                                astr[0] = m_filePassword[iPreviewed];
-                                astr[1] = this.pswdFile.Password;
-                                MainHomePage.m_filePassword.Add(astr);
+                                MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[iPreviewed], this.pswdFile.Password });
 
-                                m_filePassword.RemoveAt(iPreviewed);
+                                m_LockedFiles.RemoveAt(iPreviewed);
 
-                                if (m_filePassword.Count == 0)
+                                if (m_LockedFiles.Count == 0)
                                 {
                                     m_boolUnlocked = true;
                                     MessageBox.Show(this, "Document File's password successfully verified.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -281,10 +274,10 @@ namespace JalnoRa
                                 }
                                 else
                                 {
-                                    if (m_filePassword.Count > 1)
+                                    if (m_LockedFiles.Count > 1)
                                     {
                                         this.btn_Prev.IsEnabled = iPreviewed > 0;
-                                        this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
+                                        this.btn_Next.IsEnabled = iPreviewed < m_LockedFiles.Count - 1;
                                     }
                                     else
                                     {
@@ -292,17 +285,17 @@ namespace JalnoRa
                                         this.btn_Next.IsEnabled = false;
                                     }
 
-                                    this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
-                                    if (m_filePassword.Count > iPreviewed)
+                                    this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
+                                    if (m_LockedFiles.Count > iPreviewed)
                                     {
-                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funToDisplayInfo(m_filePassword[iPreviewed]);
+                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                        funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                     }
                                     else
                                     {
                                         iPreviewed -= 1;
-                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funToDisplayInfo(m_filePassword[iPreviewed]);
+                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                        funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                     }
 
                                 }
@@ -331,17 +324,14 @@ namespace JalnoRa
                         }
                         LoadOption.Password = this.pswdFile.Password;
 
-                        Aspose.Cells.Workbook workbook = new Aspose.Cells.Workbook(m_filePassword[iPreviewed], LoadOption);
+                        Aspose.Cells.Workbook workbook = new Aspose.Cells.Workbook(m_LockedFiles[iPreviewed], LoadOption);
                         if (workbook != null)
                         {
-                            string[] astr = new string[2];
-                            astr[0] = m_filePassword[iPreviewed];
-                            astr[1] = this.pswdFile.Password;
-                            MainHomePage.m_filePassword.Add(astr);
+                            MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[iPreviewed], this.pswdFile.Password });
 
-                            m_filePassword.RemoveAt(iPreviewed);
+                            m_LockedFiles.RemoveAt(iPreviewed);
 
-                            if (m_filePassword.Count == 0)
+                            if (m_LockedFiles.Count == 0)
                             {
                                 m_boolUnlocked = true;
                                 MessageBox.Show(this, "Document File's password successfully verified.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -349,10 +339,10 @@ namespace JalnoRa
                             }
                             else
                             {
-                                if (m_filePassword.Count > 1)
+                                if (m_LockedFiles.Count > 1)
                                 {
                                     this.btn_Prev.IsEnabled = iPreviewed > 0;
-                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_LockedFiles.Count - 1;
                                 }
                                 else
                                 {
@@ -360,17 +350,17 @@ namespace JalnoRa
                                     this.btn_Next.IsEnabled = false;
                                 }
 
-                                this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
-                                if (m_filePassword.Count > iPreviewed)
+                                this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
+                                if (m_LockedFiles.Count > iPreviewed)
                                 {
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
                                 else
                                 {
                                     iPreviewed -= 1;
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
 
                             }
@@ -385,21 +375,18 @@ namespace JalnoRa
                     }
                     else if (strFileType.ToUpper() == ".PDF")
                     {
-                        Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(m_filePassword[iPreviewed], this.pswdFile.Password);
+                        Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(m_LockedFiles[iPreviewed], this.pswdFile.Password);
 
                         if (pdfDocument != null)
                         {
                             if (pdfDocument.Pages.Count > 0)
                             {
 
-                                string[] astr = new string[2];
-                                astr[0] = m_filePassword[iPreviewed];
-                                astr[1] = this.pswdFile.Password;
-                                MainHomePage.m_filePassword.Add(astr);
+                                MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[iPreviewed], this.pswdFile.Password });
 
-                                m_filePassword.RemoveAt(iPreviewed);
+                                m_LockedFiles.RemoveAt(iPreviewed);
 
-                                if (m_filePassword.Count == 0)
+                                if (m_LockedFiles.Count == 0)
                                 {
                                     m_boolUnlocked = true;
                                     MessageBox.Show(this, "Document File's password successfully verified.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -407,10 +394,10 @@ namespace JalnoRa
                                 }
                                 else
                                 {
-                                    if (m_filePassword.Count > 1)
+                                    if (m_LockedFiles.Count > 1)
                                     {
                                         this.btn_Prev.IsEnabled = iPreviewed > 0;
-                                        this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
+                                        this.btn_Next.IsEnabled = iPreviewed < m_LockedFiles.Count - 1;
                                     }
                                     else
                                     {
@@ -418,17 +405,17 @@ namespace JalnoRa
                                         this.btn_Next.IsEnabled = false;
                                     }
 
-                                    this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
-                                    if (m_filePassword.Count > iPreviewed)
+                                    this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
+                                    if (m_LockedFiles.Count > iPreviewed)
                                     {
-                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funToDisplayInfo(m_filePassword[iPreviewed]);
+                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                        funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                     }
                                     else
                                     {
                                         iPreviewed -= 1;
-                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                        funToDisplayInfo(m_filePassword[iPreviewed]);
+                                        this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                        funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                     }
 
                                 }
@@ -474,7 +461,7 @@ namespace JalnoRa
             {
                 this.Title = Kernel_Document_Converter.CForLaunchUp.m_AppNameView;
 
-                if (m_filePassword.Count > 1)
+                if (m_LockedFiles.Count > 1)
                 {
                     this.btn_Prev.IsEnabled = false;
                 }
@@ -484,13 +471,13 @@ namespace JalnoRa
                     this.btn_Next.IsEnabled = false;
                 }
 
-                this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
+                this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
 
-                this.lblInfoFile.Content = "File 1 of " + m_filePassword.Count.ToString();
+                this.lblInfoFile.Content = "File 1 of " + m_LockedFiles.Count.ToString();
 
-                funToDisplayInfo(m_filePassword[0]);
+                funToDisplayInfo(m_LockedFiles[0]);
             }
-            catch (Exception excp) { }
+            catch (Exception) { }
         }
 
         public void funToDisplayInfo(string strName)
@@ -512,7 +499,7 @@ namespace JalnoRa
                     this.tb_Info.Inlines.Add(new Run(fileInfo.LastWriteTimeUtc.ToString() + "\n"));
                 }
             }
-            catch (Exception excp) { }
+            catch (Exception) { }
         }
 
 
@@ -525,18 +512,18 @@ namespace JalnoRa
                 {
                     this.btn_Prev.IsEnabled = false;
                     this.btn_Next.IsEnabled = true;
-                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                 }
                 else
                 {
                     this.btn_Next.IsEnabled = true;
-                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                 }
 
             }
-            catch (Exception excp) { }
+            catch (Exception) { }
         }
 
         private void btn_Next_Click(object sender, RoutedEventArgs e)
@@ -544,22 +531,22 @@ namespace JalnoRa
             try
             {
                 iPreviewed += 1;
-                if (iPreviewed == (m_filePassword.Count - 1))
+                if (iPreviewed == (m_LockedFiles.Count - 1))
                 {
                     this.btn_Next.IsEnabled = false;
                     this.btn_Prev.IsEnabled = true;
-                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                 }
                 else
                 {
                     this.btn_Prev.IsEnabled = true;
-                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                 }
 
             }
-            catch (Exception excp) { }
+            catch (Exception) { }
         }
 
         private void btn_UnlockCSV_Click(object sender, RoutedEventArgs e)
@@ -575,13 +562,13 @@ namespace JalnoRa
                     if (openFileDialog.FileName != null)
                     {
                         using (var reader = new StreamReader(openFileDialog.FileName))
-                        using (var csvS = new CsvReader(reader, CultureInfo.InvariantCulture))
+                        using (var csv = new CsvReader(reader, CultureInfo.InvariantCulture))
                         {
-                            List<filePassword> records = csvS.GetRecords<filePassword>().ToList();
-                            int iTotalFilesLock = m_filePassword.Count;
-                            for (int i = m_filePassword.Count; i > 0; i--)
+                            List<filePassword> records = csv.GetRecords<filePassword>().ToList();
+                            int iTotalFilesLock = m_LockedFiles.Count;
+                            for (int i = m_LockedFiles.Count; i > 0; i--)
                             {
-                                string strName = m_filePassword[i - 1];
+                                string strName = m_LockedFiles[i - 1];
 
                                 for (int j = 0; j < records.Count; j++)
                                 {
@@ -614,20 +601,16 @@ namespace JalnoRa
                                                     Aspose.Words.Document doc = new Aspose.Words.Document(strName, LoadOption);
                                                     if (doc != null)
                                                     {
-                                                        string[] astr = new string[2];
-                                                        astr[0] = m_filePassword[i - 1];
-                                                        astr[1] = itemRow.Password;
-                                                        MainHomePage.m_filePassword.Add(astr);
+                                                        MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[i - 1], itemRow.Password });
 
-                                                        m_filePassword.RemoveAt(i - 1);
+                                                        m_LockedFiles.RemoveAt(i - 1);
 
 
                                                     }
                                                 }
                                                 else if (strFileType.ToUpper() == ".PPTX" || strFileType.ToUpper() == ".PPT")
                                                 {
-                                                    Aspose.Slides.IPresentationInfo slidePresentation = null;
-                                                    slidePresentation = Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(strName);
+                                                    Aspose.Slides.IPresentationInfo slidePresentation = Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(strName);
 
                                                     // Check is File Protected or Encrypted
                                                     if (slidePresentation != null && slidePresentation.IsEncrypted == true)
@@ -635,12 +618,9 @@ namespace JalnoRa
                                                         // Check entered password is right or wrong
                                                         if (slidePresentation.CheckPassword(itemRow.Password))
                                                         {
-                                                            string[] astr = new string[2];
-                                                            astr[0] = m_filePassword[i - 1];
-                                                            astr[1] = itemRow.Password;
-                                                            MainHomePage.m_filePassword.Add(astr);
+                                                            MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[i - 1], itemRow.Password });
 
-                                                            m_filePassword.RemoveAt(i - 1);
+                                                            m_LockedFiles.RemoveAt(i - 1);
 
 
                                                         }
@@ -668,12 +648,9 @@ namespace JalnoRa
                                                     if (workbook != null)
                                                     {
 
-                                                        string[] astr = new string[2];
-                                                        astr[0] = m_filePassword[i - 1];
-                                                        astr[1] = itemRow.Password;
-                                                        MainHomePage.m_filePassword.Add(astr);
+                                                        MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[i - 1], itemRow.Password });
 
-                                                        m_filePassword.RemoveAt(i - 1);
+                                                        m_LockedFiles.RemoveAt(i - 1);
 
                                                     }
 
@@ -687,12 +664,9 @@ namespace JalnoRa
                                                         if (pdfDocument.Pages.Count > 0)
                                                         {
 
-                                                            string[] astr = new string[2];
-                                                            astr[0] = m_filePassword[i - 1];
-                                                            astr[1] = itemRow.Password;
-                                                            MainHomePage.m_filePassword.Add(astr);
+                                                            MainHomePage.m_filePassword.Add(new string[] { m_LockedFiles[i - 1], itemRow.Password });
 
-                                                            m_filePassword.RemoveAt(i - 1);
+                                                            m_LockedFiles.RemoveAt(i - 1);
 
 
                                                         }
@@ -702,7 +676,7 @@ namespace JalnoRa
 
                                                 break;
                                             }
-                                            catch (Exception ex)
+                                            catch (Exception)
                                             {
 
                                                 break;
@@ -719,7 +693,7 @@ namespace JalnoRa
                             }
 
 
-                            if (m_filePassword.Count == 0)
+                            if (m_LockedFiles.Count == 0)
                             {
                                 m_boolUnlocked = true;
                                 MessageBox.Show(this, "Document File's password successfully verified.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -728,20 +702,20 @@ namespace JalnoRa
                             else
                             {
 
-                                if (iTotalFilesLock == m_filePassword.Count)
+                                if (iTotalFilesLock == m_LockedFiles.Count)
                                 {
                                     MessageBox.Show(this, "CSV not contains right password for any document file.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                                 }
                                 else
                                 {
-                                    int iUnlocked = iTotalFilesLock - m_filePassword.Count;
+                                    int iUnlocked = iTotalFilesLock - m_LockedFiles.Count;
                                     MessageBox.Show(this, "Total " + iUnlocked.ToString() + " documents unlocked using CSV file.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                                 }
 
-                                if (m_filePassword.Count > 1)
+                                if (m_LockedFiles.Count > 1)
                                 {
                                     this.btn_Prev.IsEnabled = iPreviewed > 0;
-                                    this.btn_Next.IsEnabled = iPreviewed < m_filePassword.Count - 1;
+                                    this.btn_Next.IsEnabled = iPreviewed < m_LockedFiles.Count - 1;
                                 }
                                 else
                                 {
@@ -749,17 +723,17 @@ namespace JalnoRa
                                     this.btn_Next.IsEnabled = false;
                                 }
 
-                                this.lbl_Locked.Content = "Locked: " + m_filePassword.Count.ToString();
-                                if (m_filePassword.Count > iPreviewed)
+                                this.lbl_Locked.Content = "Locked: " + m_LockedFiles.Count.ToString();
+                                if (m_LockedFiles.Count > iPreviewed)
                                 {
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
                                 else
                                 {
-                                    iPreviewed = m_filePassword.Count - 1;
-                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_filePassword.Count.ToString();
-                                    funToDisplayInfo(m_filePassword[iPreviewed]);
+                                    iPreviewed = m_LockedFiles.Count - 1;
+                                    this.lblInfoFile.Content = "File " + (iPreviewed + 1).ToString() + " of " + m_LockedFiles.Count.ToString();
+                                    funToDisplayInfo(m_LockedFiles[iPreviewed]);
                                 }
 
                             }
@@ -769,7 +743,7 @@ namespace JalnoRa
 
                 }
             }
-            catch (Exception excp) { }
+            catch (Exception) { }
 
         }
 

@@ -727,7 +727,7 @@ namespace JalnoRa
                     b_verified = false;
                     Add_Source_Passwords m_addSourcePassword = new Add_Source_Passwords();
                     m_addSourcePassword.Owner = (MainHomePage)this;
-                    m_addSourcePassword.m_filePassword = m_unverifiedPass;
+                    m_addSourcePassword.m_LockedFiles = m_unverifiedPass;
                     m_addSourcePassword.ShowDialog();
                     if (Add_Source_Passwords.m_boolUnlocked || Add_Source_Passwords.m_boolSkip_Locked)
                     {
