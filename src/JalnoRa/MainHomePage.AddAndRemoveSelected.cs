@@ -37,12 +37,12 @@ namespace JalnoRa
                 List<string> l_FileListOld = new List<string>();
                 foreach (Item l_CurrentItemOld in l_FileList)
                 {
-                    l_FileListOld.Add(funToReturnNameFromStackPanel(((StackPanel)(l_CurrentItemOld.str_Name.Content))));
+                    l_FileListOld.Add(funToReturnNameFromStackPanel((StackPanel)l_CurrentItemOld.str_Name.Content));
                 }
 
-                Add_Source m_SourceFiles = new Add_Source();
-                m_SourceFiles.Owner = (MainHomePage)this;
-                m_SourceFiles.ShowDialog();
+                Add_Source l_SourceFiles = new Add_Source();
+                l_SourceFiles.Owner = this;
+                l_SourceFiles.ShowDialog();
 
                 if (Add_Source.m_ChoosedFile.Count > 0)
                 {
@@ -53,8 +53,8 @@ namespace JalnoRa
                             if (checkFile.IsChecked == true)
                             {
                                 Button l_NewButton = new Button();
-                                StackPanel l_NewStackPanl = new StackPanel();
-                                l_NewStackPanl.Orientation = Orientation.Horizontal;
+                                StackPanel l_NewStackPanel = new StackPanel();
+                                l_NewStackPanel.Orientation = Orientation.Horizontal;
 
                                 Image l_NewImagePanel = new Image();
                                 if (CForLaunchUp.m_Theme == "Default")
@@ -82,22 +82,22 @@ namespace JalnoRa
                                 Label l_NewLabel = new Label();
                                 l_NewLabel.Content = Add_Source.m_ChoosedFile[i];
 
-                                l_NewStackPanl.Children.Add(l_NewImagePanel);
-                                l_NewStackPanl.Children.Add(l_NewLabel);
+                                l_NewStackPanel.Children.Add(l_NewImagePanel);
+                                l_NewStackPanel.Children.Add(l_NewLabel);
 
                                 l_NewButton.HorizontalContentAlignment = HorizontalAlignment.Left;
                                 l_NewButton.HorizontalAlignment = HorizontalAlignment.Stretch;
                                 l_NewButton.Template = (ControlTemplate)FindResource("btn_List_Template");
 
-                                l_NewButton.Content = l_NewStackPanl;
+                                l_NewButton.Content = l_NewStackPanel;
                                 l_NewButton.ToolTip = Add_Source.m_ChoosedFile[i];
                                 l_FileList.Add(new Item { b_Check = true, str_Name = l_NewButton });
                             }
                             else
                             {
                                 Button l_NewButton = new Button();
-                                StackPanel l_NewStackPanl = new StackPanel();
-                                l_NewStackPanl.Orientation = Orientation.Horizontal;
+                                StackPanel l_NewStackPanel = new StackPanel();
+                                l_NewStackPanel.Orientation = Orientation.Horizontal;
 
                                 Image l_NewImagePanel = new Image();
                                 if (CForLaunchUp.m_Theme == "Default")
@@ -125,14 +125,14 @@ namespace JalnoRa
                                 Label l_NewLabel = new Label();
                                 l_NewLabel.Content = Add_Source.m_ChoosedFile[i];
 
-                                l_NewStackPanl.Children.Add(l_NewImagePanel);
-                                l_NewStackPanl.Children.Add(l_NewLabel);
+                                l_NewStackPanel.Children.Add(l_NewImagePanel);
+                                l_NewStackPanel.Children.Add(l_NewLabel);
 
                                 l_NewButton.HorizontalContentAlignment = HorizontalAlignment.Left;
                                 l_NewButton.HorizontalAlignment = HorizontalAlignment.Stretch;
 
                                 l_NewButton.Template = (ControlTemplate)FindResource("btn_List_Template");
-                                l_NewButton.Content = l_NewStackPanl;
+                                l_NewButton.Content = l_NewStackPanel;
 
                                 l_NewButton.ToolTip = Add_Source.m_ChoosedFile[i];
                                 l_FileList.Add(new Item { b_Check = false, str_Name = l_NewButton });
@@ -166,7 +166,7 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item l_ItemCurrent = l_FileList[0];
-                        string l_NameOnlyFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                        string l_NameOnlyFile = funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content);
 
                         if (l_NameOnlyFile != null)
                         {
@@ -225,27 +225,25 @@ namespace JalnoRa
                                         {
                                             try
                                             {
-                                                string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
+                                                string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content));
                                                 if (l_ExtenViewedFile.ToUpper() == ".OXPS")
                                                 {
-                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content);
                                                     m_boolConverted = false;
                                                     Thread pThrd = new Thread(new ThreadStart(funToConOXPStoXPS));
                                                     pThrd.Start();
                                                     m_WaitWindow = new ViewWait();
-                                                    m_WaitWindow.Owner = (MainHomePage)this;
+                                                    m_WaitWindow.Owner = this;
                                                     m_WaitWindow.ShowDialog();
                                                     m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                    FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = l_fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
                                                 else
                                                 {
-                                                    m_ViewedFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                    m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content);
                                                     m_ViewedFileOriginal = m_ViewedFile;
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                    FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = l_fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
 
                                                 ListData.SelectedIndex = 0;
@@ -271,28 +269,26 @@ namespace JalnoRa
                                     {
                                         try
                                         {
-                                            string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content))));
+                                            string l_ExtenViewedFile = Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content));
 
                                             if (l_ExtenViewedFile.ToUpper() == ".OXPS")
                                             {
-                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content);
                                                 m_boolConverted = false;
                                                 Thread pThrd = new Thread(new ThreadStart(funToConOXPStoXPS));
                                                 pThrd.Start();
                                                 m_WaitWindow = new ViewWait();
-                                                m_WaitWindow.Owner = (MainHomePage)this;
+                                                m_WaitWindow.Owner = this;
                                                 m_WaitWindow.ShowDialog();
                                                 m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = l_fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
                                             else
                                             {
-                                                m_ViewedFile = funToReturnNameFromStackPanel(((StackPanel)(l_ItemCurrent.str_Name.Content)));
+                                                m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)l_ItemCurrent.str_Name.Content);
                                                 m_ViewedFileOriginal = m_ViewedFile;
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                FixedDocumentSequence l_fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = l_fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
 
 
@@ -398,14 +394,14 @@ namespace JalnoRa
 
                                 if (l_bEncrypted)
                                 {
-                                    bool l_IfNotPdf = true;
+                                    bool l_bAskPassword = true;
                                     if (m_filePassword.Count > 0)
                                     {
                                         foreach (string[] tempPass in m_filePassword)
                                         {
                                             if (tempPass[0] == l_NameOnlyFile)
                                             {
-                                                l_IfNotPdf = false;
+                                                l_bAskPassword = false;
 
                                                 Kernel_Document_Converter.Preview_Password.m_verified = true;
                                                 break;
@@ -413,15 +409,15 @@ namespace JalnoRa
                                         }
                                     }
 
-                                    if (l_IfNotPdf)
+                                    if (l_bAskPassword)
                                     {
                                         Kernel_Document_Converter.Preview_Password.m_verified = false;
                                         Kernel_Document_Converter.Preview_Password.m_Remember = true;
                                         Kernel_Document_Converter.Preview_Password.m_verifiedPassword = "";
-                                        Kernel_Document_Converter.Preview_Password m_PreviewPassword = new Kernel_Document_Converter.Preview_Password();
-                                        m_PreviewPassword.Owner = (MainHomePage)this;
-                                        m_PreviewPassword.m_strFile = l_NameOnlyFile;
-                                        m_PreviewPassword.ShowDialog();
+                                        Kernel_Document_Converter.Preview_Password l_PreviewPassword = new Kernel_Document_Converter.Preview_Password();
+                                        l_PreviewPassword.Owner = this;
+                                        l_PreviewPassword.m_strFile = l_NameOnlyFile;
+                                        l_PreviewPassword.ShowDialog();
 
                                         if (!Kernel_Document_Converter.Preview_Password.m_verified)
                                         {
@@ -437,7 +433,7 @@ namespace JalnoRa
                                 Thread pThrd = new Thread(new ThreadStart(funToPreviewOthers));
                                 pThrd.Start();
                                 m_WaitWindow = new ViewWait();
-                                m_WaitWindow.Owner = (MainHomePage)this;
+                                m_WaitWindow.Owner = this;
                                 m_WaitWindow.ShowDialog();
 
 #pragma warning disable CA1416
@@ -523,7 +519,7 @@ namespace JalnoRa
                             Item l_CurrentItem = l_FileList[i];
                             if (l_CurrentItem.b_Check)
                             {
-                                if (funToReturnNameFromStackPanel(((StackPanel)(l_CurrentItem.str_Name.Content))) == m_ViewedFileOriginal)
+                                if (funToReturnNameFromStackPanel((StackPanel)l_CurrentItem.str_Name.Content) == m_ViewedFileOriginal)
                                 {
                                     try
                                     {
@@ -603,7 +599,7 @@ namespace JalnoRa
             bool b_verified = true;
             try
             {
-                List<string> m_unverifiedPass = new List<string>();
+                List<string> l_LockedFiles = new List<string>();
                 foreach (string val in f_List)
                 {
                     string l_Exten = System.IO.Path.GetExtension(val);
@@ -627,12 +623,12 @@ namespace JalnoRa
 
                                 if (notFound_Pass)
                                 {
-                                    m_unverifiedPass.Add(val);
+                                    l_LockedFiles.Add(val);
                                 }
                             }
                             else
                             {
-                                m_unverifiedPass.Add(val);
+                                l_LockedFiles.Add(val);
                             }
                         }
                     }
@@ -655,12 +651,12 @@ namespace JalnoRa
 
                                 if (notFound_Pass)
                                 {
-                                    m_unverifiedPass.Add(val);
+                                    l_LockedFiles.Add(val);
                                 }
                             }
                             else
                             {
-                                m_unverifiedPass.Add(val);
+                                l_LockedFiles.Add(val);
                             }
                         }
                     }
@@ -682,12 +678,12 @@ namespace JalnoRa
 
                                 if (notFound_Pass)
                                 {
-                                    m_unverifiedPass.Add(val);
+                                    l_LockedFiles.Add(val);
                                 }
                             }
                             else
                             {
-                                m_unverifiedPass.Add(val);
+                                l_LockedFiles.Add(val);
                             }
                         }
                     }
@@ -709,26 +705,26 @@ namespace JalnoRa
 
                                 if (notFound_Pass)
                                 {
-                                    m_unverifiedPass.Add(val);
+                                    l_LockedFiles.Add(val);
                                 }
                             }
                             else
                             {
-                                m_unverifiedPass.Add(val);
+                                l_LockedFiles.Add(val);
                             }
                         }
                     }
                 }
 
-                if (m_unverifiedPass.Count > 0)
+                if (l_LockedFiles.Count > 0)
                 {
                     Add_Source_Passwords.m_boolUnlocked = false;
                     Add_Source_Passwords.m_boolSkip_Locked = false;
                     b_verified = false;
-                    Add_Source_Passwords m_addSourcePassword = new Add_Source_Passwords();
-                    m_addSourcePassword.Owner = (MainHomePage)this;
-                    m_addSourcePassword.m_LockedFiles = m_unverifiedPass;
-                    m_addSourcePassword.ShowDialog();
+                    Add_Source_Passwords l_AddSourcePasswords = new Add_Source_Passwords();
+                    l_AddSourcePasswords.Owner = this;
+                    l_AddSourcePasswords.m_LockedFiles = l_LockedFiles;
+                    l_AddSourcePasswords.ShowDialog();
                     if (Add_Source_Passwords.m_boolUnlocked || Add_Source_Passwords.m_boolSkip_Locked)
                     {
                         b_verified = true;

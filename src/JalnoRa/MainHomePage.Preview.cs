@@ -124,8 +124,7 @@ namespace JalnoRa {
                                                         m_WaitWindow.Owner = this;
                                                         m_WaitWindow.ShowDialog();
                                                         m_xpdDoc = new System.Windows.Xps.Packaging.XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                        var fixedDocumentSequenceReader = m_xpdDoc.GetFixedDocumentSequence();
-                                                        docViewer.Document = fixedDocumentSequenceReader;
+                                                        docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -150,8 +149,7 @@ namespace JalnoRa {
                                                         m_ViewedFileOriginal = m_ViewedFile;
 
                                                         m_xpdDoc = new System.Windows.Xps.Packaging.XpsDocument(m_ViewedFileOriginal, System.IO.FileAccess.Read);
-                                                        var fixedDocumentSequenceReader = m_xpdDoc.GetFixedDocumentSequence();
-                                                        docViewer.Document = fixedDocumentSequenceReader;
+                                                        docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -204,16 +202,14 @@ namespace JalnoRa {
                                                 m_WaitWindow.Owner = this;
                                                 m_WaitWindow.ShowDialog();
                                                 m_xpdDoc = new System.Windows.Xps.Packaging.XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                var fixedDocumentSequenceReader = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fixedDocumentSequenceReader;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
                                             else
                                             {
                                                 m_ViewedFile = file;
                                                 m_ViewedFileOriginal = m_ViewedFile;
                                                 m_xpdDoc = new System.Windows.Xps.Packaging.XpsDocument(m_ViewedFileOriginal, System.IO.FileAccess.Read);
-                                                var fixedDocumentSequenceReader1 = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fixedDocumentSequenceReader1;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
 
                                             lbl_Previewed_File.Content = m_ViewedFileOriginal;
@@ -314,10 +310,10 @@ namespace JalnoRa {
                                         Kernel_Document_Converter.Preview_Password.m_Remember = true;
                                         Kernel_Document_Converter.Preview_Password.m_verifiedPassword = "";
 
-                                        Kernel_Document_Converter.Preview_Password vCWindow = new Kernel_Document_Converter.Preview_Password();
-                                        vCWindow.m_strFile = file;
-                                        vCWindow.Owner = this;
-                                        vCWindow.ShowDialog();
+                                        Kernel_Document_Converter.Preview_Password l_PreviewPassword = new Kernel_Document_Converter.Preview_Password();
+                                        l_PreviewPassword.m_strFile = file;
+                                        l_PreviewPassword.Owner = this;
+                                        l_PreviewPassword.ShowDialog();
                                         if (Kernel_Document_Converter.Preview_Password.m_verified == false)
                                         {
                                             StartWebViewBlank();
@@ -435,9 +431,9 @@ namespace JalnoRa {
             try
             {
                 str = funToVerifyLongPath(str);
-                FileInfo path = new FileInfo(str);
+                FileInfo f_Info = new FileInfo(str);
                await PDFViewer.EnsureCoreWebView2Async();
-                PDFViewer.CoreWebView2.Navigate(new Uri(path.FullName).ToString());
+                PDFViewer.CoreWebView2.Navigate(new Uri(f_Info.FullName).ToString());
               
             }
             catch(Exception ex)
@@ -506,9 +502,9 @@ namespace JalnoRa {
                 System.Diagnostics.Process.Start(ps);
                 e.Handled = true;
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
-                string strLog = DateTime.Now.ToString() + "___" + exx.Message + "\n" + exx.StackTrace + "\n______________________________________\n\n\n";
+                string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
                 WriteLog(strLog);
             }
         }
@@ -519,27 +515,27 @@ namespace JalnoRa {
             {
                 
 
-                Image imged = (Image)((StackPanel)item.str_Name.Content).Children[0];
+                Image img = (Image)((StackPanel)item.str_Name.Content).Children[0];
 
                 if(Kernel_Document_Converter.CForLaunchUp.m_Theme == "Default")
                 {
-                    imged.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/blue.png", UriKind.Relative));
+                    img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/blue.png", UriKind.Relative));
                 }
                 else if(Kernel_Document_Converter.CForLaunchUp.m_Theme == "Green")
                 {
-                    imged.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Green.png", UriKind.Relative));
+                    img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Green.png", UriKind.Relative));
                 }
                 else if(Kernel_Document_Converter.CForLaunchUp.m_Theme == "Orange")
                 {
-                    imged.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/orange.png", UriKind.Relative));
+                    img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/orange.png", UriKind.Relative));
                 }
                 else if(Kernel_Document_Converter.CForLaunchUp.m_Theme == "Dark")
                 {
-                    imged.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/dark.png", UriKind.Relative));
+                    img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/dark.png", UriKind.Relative));
                 }
                 else
                 {
-                    imged.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Fuchsia.png", UriKind.Relative));
+                    img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Fuchsia.png", UriKind.Relative));
                 }
                         
             }

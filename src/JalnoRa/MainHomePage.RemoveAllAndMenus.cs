@@ -404,8 +404,7 @@ namespace JalnoRa
                                                     m_WaitWindow.ShowDialog();
 
                                                     m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                    FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
                                                 else
                                                 {
@@ -413,8 +412,7 @@ namespace JalnoRa
                                                     m_ViewedFileOriginal = m_ViewedFile;
 
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                    FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
 
                                                 ListData.SelectedIndex = 0;
@@ -448,8 +446,7 @@ namespace JalnoRa
                                                 m_WaitWindow.ShowDialog();
 
                                                 m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
 
                                             }
                                             else
@@ -458,8 +455,7 @@ namespace JalnoRa
                                                 m_ViewedFileOriginal = m_ViewedFile;
 
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
 
                                             lbl_Previewed_File.ToolTip = m_ViewedFileOriginal;

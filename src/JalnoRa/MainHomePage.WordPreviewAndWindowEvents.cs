@@ -228,7 +228,7 @@ namespace JalnoRa
             {
                 foreach (Item item in l_FileList)
                 {
-                    strlist.Add(funToReturnNameFromStackPanel((StackPanel)((Button)item.str_Name).Content));
+                    strlist.Add(funToReturnNameFromStackPanel((StackPanel)item.str_Name.Content));
                 }
                 Add_Source dialog = new Add_Source();
                 dialog.Owner = this;
@@ -349,7 +349,7 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item fItem = l_FileList[0];
-                        string fName = funToReturnNameFromStackPanel((StackPanel)((Button)fItem.str_Name).Content);
+                        string fName = funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content);
                         if (fName != null)
                         {
                             string extn = Path.GetExtension(fName);
@@ -396,13 +396,13 @@ namespace JalnoRa
                                             System.Windows.MessageBox.Show(this, ex.Message, CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                                         }
 
-                                        if (((Button)fItem.str_Name).Content != null)
+                                        if (fItem.str_Name.Content != null)
                                         {
                                             try
                                             {
-                                                if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
+                                                if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content)).ToUpper() == ".OXPS")
                                                 {
-                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                    m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content);
                                                     m_boolConverted = false;
 
                                                     Thread myThread = new Thread(new ThreadStart(funToConOXPStoXPS));
@@ -413,16 +413,14 @@ namespace JalnoRa
                                                     m_WaitWindow.ShowDialog();
 
                                                     m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                    System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
                                                 else
                                                 {
-                                                    m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                    m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content);
                                                     m_ViewedFileOriginal = m_ViewedFile;
                                                     m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                    System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                    docViewer.Document = fds;
+                                                    docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                                 }
                                                 ListData.SelectedIndex = 0;
                                                 lbl_Previewed_File.ToolTip = m_ViewedFileOriginal;
@@ -437,13 +435,13 @@ namespace JalnoRa
                                 }
                                 else
                                 {
-                                    if (((Button)fItem.str_Name).Content != null)
+                                    if (fItem.str_Name.Content != null)
                                     {
                                         try
                                         {
-                                            if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content))).ToUpper() == ".OXPS")
+                                            if (Path.GetExtension(funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content)).ToUpper() == ".OXPS")
                                             {
-                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                m_ViewedFileOriginal = funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content);
                                                 m_boolConverted = false;
                                                 
                                                 Thread myThread = new Thread(new ThreadStart(funToConOXPStoXPS));
@@ -454,16 +452,14 @@ namespace JalnoRa
                                                 m_WaitWindow.ShowDialog();
 
                                                 m_xpdDoc = new XpsDocument(m_ViewedFile, FileAccess.Read);
-                                                System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
                                             else
                                             {
-                                                m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)(((Button)fItem.str_Name).Content));
+                                                m_ViewedFile = funToReturnNameFromStackPanel((StackPanel)fItem.str_Name.Content);
                                                 m_ViewedFileOriginal = m_ViewedFile;
                                                 m_xpdDoc = new XpsDocument(m_ViewedFileOriginal, FileAccess.Read);
-                                                System.Windows.Documents.FixedDocumentSequence fds = m_xpdDoc.GetFixedDocumentSequence();
-                                                docViewer.Document = fds;
+                                                docViewer.Document = m_xpdDoc.GetFixedDocumentSequence();
                                             }
                                             lbl_Previewed_File.ToolTip = m_ViewedFileOriginal;
                                             lbl_Previewed_File.Content = m_ViewedFileOriginal;
