@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-
 namespace JalnoRa {
     using Microsoft.Win32;
     using System;
@@ -29,25 +27,25 @@ namespace JalnoRa {
                 {
                     try
                     {
-                        RegistryKey theRegistryKeyPath = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
+                        RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
 
-                        if (theRegistryKeyPath == null)
+                        if (rk == null)
                         {
-                            theRegistryKeyPath = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
+                            rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
 
-                            if (theRegistryKeyPath == null)
+                            if (rk == null)
                             {
-                                theRegistryKeyPath = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
-                                theRegistryKeyPath.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
+                                rk = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
+                                rk.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
                             }
                             else
                             {
-                                theRegistryKeyPath.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
+                                rk.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
                             }
                         }
                         else
                         {
-                            theRegistryKeyPath.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
+                            rk.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
                         }
                     }
                     catch (Exception er)
@@ -78,17 +76,17 @@ namespace JalnoRa {
 
                         if (toolbarHost != null)
                         {
-                            ToolBar tb = toolbarHost.GetType().GetProperty("Content").GetValue(toolbarHost, null) as ToolBar;
-                            tb.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 247, 255));
-                            var overflowgrid = tb.Template.FindName("OverflowGrid", tb) as FrameworkElement;
+                            ToolBar findToolBar = toolbarHost.GetType().GetProperty("Content").GetValue(toolbarHost, null) as ToolBar;
+                            findToolBar.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 247, 255));
+                            var overflowgrid = findToolBar.Template.FindName("OverflowGrid", findToolBar) as FrameworkElement;
                             if (overflowgrid != null)
                                 overflowgrid.Visibility = Visibility.Collapsed;
 
-                            var mainPanelBorder = tb.Template.FindName("MainPanelBorder", tb) as FrameworkElement;
+                            var mainPanelBorder = findToolBar.Template.FindName("MainPanelBorder", findToolBar) as FrameworkElement;
                             if (mainPanelBorder != null)
                                 mainPanelBorder.Margin = new Thickness();
 
-                            MenuItem optionsMenuItem = (MenuItem)tb.GetType().GetField("OptionsMenuItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb);
+                            MenuItem optionsMenuItem = (MenuItem)findToolBar.GetType().GetField("OptionsMenuItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(findToolBar);
                             optionsMenuItem.Height = 20.0;
                             optionsMenuItem.Header = "▽";
 
@@ -101,19 +99,19 @@ namespace JalnoRa {
                             }
 
                             //Button - FindNextButton
-                            var FindNextButton = (Button)tb.GetType().GetField("FindNextButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb);
+                            var FindNextButton = (Button)findToolBar.GetType().GetField("FindNextButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(findToolBar);
                             if (FindNextButton != null)
                                 FindNextButton.Style = (Style)FindResource("ButtonStyle_Default");
                             //Button - FindPreviousButton
-                            var FindPreviousButton = (Button)tb.GetType().GetField("FindPreviousButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb);
+                            var FindPreviousButton = (Button)findToolBar.GetType().GetField("FindPreviousButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(findToolBar);
                             if (FindPreviousButton != null)
                                 FindPreviousButton.Style = (Style)FindResource("ButtonStyle_Default");
 
-                            var FindTextBoxBorder = (System.Windows.Controls.Border)tb.GetType().GetField("FindTextBoxBorder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb);
+                            var FindTextBoxBorder = (System.Windows.Controls.Border)findToolBar.GetType().GetField("FindTextBoxBorder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(findToolBar);
                             if (FindTextBoxBorder != null)
                                 FindTextBoxBorder.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(41, 128, 185));
 
-                            var FindTextLabel = (Label)tb.GetType().GetField("FindTextLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb);
+                            var FindTextLabel = (Label)findToolBar.GetType().GetField("FindTextLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(findToolBar);
                             if (FindTextLabel != null)
                                 FindTextLabel.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(41, 128, 185));
                         }
@@ -199,13 +197,11 @@ namespace JalnoRa {
                         menu_PageBorder.SetResourceReference(MenuItem.StyleProperty, "MenuItemStyle_Default");
                 }
             }
-            catch (Exception bd)
+            catch (Exception ex)
             {
-                string theLogStringName = DateTime.Now.ToString() + "___" + bd.Message + '\n' + bd.StackTrace + '\n' + @"______________________________________" + '\n' + '\n' + '\n';
-                WriteLog(theLogStringName);
+                string strLog = DateTime.Now.ToString() + "___" + ex.Message + '\n' + ex.StackTrace + '\n' + @"______________________________________" + '\n' + '\n' + '\n';
+                WriteLog(strLog);
             }
         }
     }
 }
-
-#pragma warning restore 1591

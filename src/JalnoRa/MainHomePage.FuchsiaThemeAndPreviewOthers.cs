@@ -47,26 +47,26 @@ namespace JalnoRa
                 {
                     try
                     {
-                        RegistryKey m_setting = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
-                        if (m_setting == null)
+                        RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
+                        if (rk == null)
                         {
-                            m_setting = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
-                            if (m_setting == null)
+                            rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon", true);
+                            if (rk == null)
                             {
-                                m_setting = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
-                                m_setting.SetValue("Theme", CForLaunchUp.m_Theme);
+                                rk = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
+                                rk.SetValue("Theme", CForLaunchUp.m_Theme);
                             }
                             else
-                                m_setting.SetValue("Theme", CForLaunchUp.m_Theme);
+                                rk.SetValue("Theme", CForLaunchUp.m_Theme);
                         }
                         else
-                            m_setting.SetValue("Theme", CForLaunchUp.m_Theme);
+                            rk.SetValue("Theme", CForLaunchUp.m_Theme);
                     }
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
                     if (gv_Data != null)
                     {
@@ -89,22 +89,22 @@ namespace JalnoRa
                     if (docViewer != null)
                     {
                         //docviewer
-                        object n = docViewer.Template.FindName("PART_FindToolBarHost", docViewer);
+                        object findToolBarHost = docViewer.Template.FindName("PART_FindToolBarHost", docViewer);
 
-                        if (n != null)
+                        if (findToolBarHost != null)
                         {
-                            ToolBar tb = n.GetType().GetProperty("Content").GetValue(n, null) as ToolBar;
-                            tb.Background = new SolidColorBrush(Color.FromRgb(251, 240, 249));
-                            FrameworkElement fe = tb.Template.FindName("OverflowGrid", tb) as FrameworkElement;
-                            if (fe != null)
-                                fe.Visibility = Visibility.Collapsed;
+                            ToolBar findToolBar = findToolBarHost.GetType().GetProperty("Content").GetValue(findToolBarHost, null) as ToolBar;
+                            findToolBar.Background = new SolidColorBrush(Color.FromRgb(251, 240, 249));
+                            FrameworkElement overflowPanel = findToolBar.Template.FindName("OverflowGrid", findToolBar) as FrameworkElement;
+                            if (overflowPanel != null)
+                                overflowPanel.Visibility = Visibility.Collapsed;
 
-                            FrameworkElement fe2 = tb.Template.FindName("MainPanelBorder", tb) as FrameworkElement;
-                            if (fe2 != null)
-                                fe2.Margin = new Thickness();
+                            FrameworkElement mainPanelBorder = findToolBar.Template.FindName("MainPanelBorder", findToolBar) as FrameworkElement;
+                            if (mainPanelBorder != null)
+                                mainPanelBorder.Margin = new Thickness();
 
                             //options menu
-                            MenuItem miOptionsMenuItem = (MenuItem)tb.GetType().GetField("OptionsMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tb);
+                            MenuItem miOptionsMenuItem = (MenuItem)findToolBar.GetType().GetField("OptionsMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(findToolBar);
                             miOptionsMenuItem.Height = 20;
                             miOptionsMenuItem.Header = "▽";
                             miOptionsMenuItem.Background = new SolidColorBrush(Color.FromRgb(251, 240, 249));
@@ -117,31 +117,31 @@ namespace JalnoRa
                             //options menu
 
                             //findnextbutton
-                            Button bt3 = (Button)tb.GetType().GetField("FindNextButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tb);
-                            if (bt3 != null)
+                            Button findNext = (Button)findToolBar.GetType().GetField("FindNextButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(findToolBar);
+                            if (findNext != null)
                             {
-                                bt3.Style = (Style)FindResource("ButtonStyle_Fuchsia");
+                                findNext.Style = (Style)FindResource("ButtonStyle_Fuchsia");
                             }
                             //findnextbutton
 
                             //findpreviousbutton
-                            Button bt4 = (Button)tb.GetType().GetField("FindPreviousButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tb);
-                            if (bt4 != null)
+                            Button findPrev = (Button)findToolBar.GetType().GetField("FindPreviousButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(findToolBar);
+                            if (findPrev != null)
                             {
-                                bt4.Style = (Style)FindResource("ButtonStyle_Fuchsia");
+                                findPrev.Style = (Style)FindResource("ButtonStyle_Fuchsia");
                             }
                             //findpreviousbutton
 
                             //FindTextBoxBorder
-                            Border bd = (Border)tb.GetType().GetField("FindTextBoxBorder", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tb);
-                            if (bd != null)
+                            Border findTextBoxBorder = (Border)findToolBar.GetType().GetField("FindTextBoxBorder", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(findToolBar);
+                            if (findTextBoxBorder != null)
                             {
-                                bd.BorderBrush = new SolidColorBrush(Color.FromRgb(252, 215, 246));
+                                findTextBoxBorder.BorderBrush = new SolidColorBrush(Color.FromRgb(252, 215, 246));
                             }
-                            Label lb = (Label)tb.GetType().GetField("FindTextLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tb);
-                            if (lb != null)
+                            Label findLabel = (Label)findToolBar.GetType().GetField("FindTextLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(findToolBar);
+                            if (findLabel != null)
                             {
-                                lb.Foreground = new SolidColorBrush(Color.FromRgb(252, 215, 246));
+                                findLabel.Foreground = new SolidColorBrush(Color.FromRgb(252, 215, 246));
                             }
                             //FindTextBoxBorder
 
@@ -294,8 +294,8 @@ namespace JalnoRa
             catch (Exception ex)
             {
                 //Logging Purpose
-                string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                WriteLog(funNameStr);
+                string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                WriteLog(strLog);
             }
         }
         /// <summary>
@@ -327,8 +327,8 @@ namespace JalnoRa
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
 
                 });
@@ -346,8 +346,8 @@ namespace JalnoRa
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
 
                 });
@@ -365,8 +365,8 @@ namespace JalnoRa
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
                 });
             }
@@ -383,8 +383,8 @@ namespace JalnoRa
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
                 });
             }
@@ -401,8 +401,8 @@ namespace JalnoRa
                     catch (Exception ex)
                     {
                         //Logging Purpose
-                        string funNameStr = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
-                        WriteLog(funNameStr);
+                        string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________" + "\n\n\n";
+                        WriteLog(strLog);
                     }
                 });
             }

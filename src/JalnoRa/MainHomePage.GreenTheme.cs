@@ -76,17 +76,17 @@ namespace JalnoRa
                         object findToolBarHost = this.docViewer.Template.FindName("PART_FindToolBarHost", this.docViewer);
                         if (findToolBarHost != null)
                         {
-                            ToolBar tlbr = findToolBarHost.GetType().GetProperty("Content").GetValue(findToolBarHost) as ToolBar;
+                            ToolBar findToolBar = findToolBarHost.GetType().GetProperty("Content").GetValue(findToolBarHost) as ToolBar;
 
-                            tlbr.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 250, 231));
+                            findToolBar.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 250, 231));
 
-                            FrameworkElement fe = tlbr.Template.FindName("OverflowGrid", tlbr) as FrameworkElement;
-                            if (fe != null) fe.Visibility = System.Windows.Visibility.Collapsed;
+                            FrameworkElement overflowPanel = findToolBar.Template.FindName("OverflowGrid", findToolBar) as FrameworkElement;
+                            if (overflowPanel != null) overflowPanel.Visibility = System.Windows.Visibility.Collapsed;
 
-                            FrameworkElement fe2 = tlbr.Template.FindName("MainPanelBorder", tlbr) as FrameworkElement;
-                            if (fe2 != null) fe2.Margin = new Thickness(0);
+                            FrameworkElement mainPanelBorder = findToolBar.Template.FindName("MainPanelBorder", findToolBar) as FrameworkElement;
+                            if (mainPanelBorder != null) mainPanelBorder.Margin = new Thickness(0);
 
-                            MenuItem menuItem = (MenuItem)tlbr.GetType().GetField("OptionsMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tlbr);
+                            MenuItem menuItem = (MenuItem)findToolBar.GetType().GetField("OptionsMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findToolBar);
                             menuItem.Height = 20;
                             menuItem.Header = "▽";
                             menuItem.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 250, 231));
@@ -98,25 +98,25 @@ namespace JalnoRa
                                 (menuItem.Items[j] as MenuItem).Style = (System.Windows.Style)FindResource("MenuItemStyle_Green");
                             }
 
-                            Button FindNextButton = (Button)tlbr.GetType().GetField("FindNextButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tlbr);
+                            Button FindNextButton = (Button)findToolBar.GetType().GetField("FindNextButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findToolBar);
                             if (FindNextButton != null)
                             {
                                 FindNextButton.Style = (System.Windows.Style)FindResource("ButtonStyle_Green");
                             }
 
-                            Button FindPreviousButton = (Button)tlbr.GetType().GetField("FindPreviousButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tlbr);
+                            Button FindPreviousButton = (Button)findToolBar.GetType().GetField("FindPreviousButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findToolBar);
                             if (FindPreviousButton != null)
                             {
                                 FindPreviousButton.Style = (System.Windows.Style)FindResource("ButtonStyle_Green");
                             }
 
-                            System.Windows.Controls.Border FindTextBoxBorder = (System.Windows.Controls.Border)tlbr.GetType().GetField("FindTextBoxBorder", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tlbr);
+                            System.Windows.Controls.Border FindTextBoxBorder = (System.Windows.Controls.Border)findToolBar.GetType().GetField("FindTextBoxBorder", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findToolBar);
                             if (FindTextBoxBorder != null)
                             {
                                 FindTextBoxBorder.BorderBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(165, 212, 141));
                             }
 
-                            Label FindTextLabel = (Label)tlbr.GetType().GetField("FindTextLabel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tlbr);
+                            Label FindTextLabel = (Label)findToolBar.GetType().GetField("FindTextLabel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findToolBar);
                             if (FindTextLabel != null)
                             {
                                 FindTextLabel.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(165, 212, 141));
