@@ -436,7 +436,6 @@ namespace JalnoRa
                                 m_WaitWindow.Owner = this;
                                 m_WaitWindow.ShowDialog();
 
-#pragma warning disable CA1416
                                 string extension = System.IO.Path.GetExtension(l_NameOnlyFile).ToUpper();
                                 if (extension.Equals(".XLSX") || extension.Equals(".XLS") || extension.Equals(".CSV") || extension.Equals(".ODS"))
                                 {

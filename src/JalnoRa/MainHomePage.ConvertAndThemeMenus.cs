@@ -220,9 +220,9 @@ namespace JalnoRa
                 sInfo.UseShellExecute = true;
                 Process.Start(sInfo);
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -258,9 +258,9 @@ namespace JalnoRa
                     funToSetDefaultTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -291,9 +291,9 @@ namespace JalnoRa
                     funToSetFuchsiaTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -324,9 +324,9 @@ namespace JalnoRa
                     funToSetGreenTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -357,9 +357,9 @@ namespace JalnoRa
                     funToSetDarkTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -390,9 +390,9 @@ namespace JalnoRa
                     funToSetOrangeTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -422,9 +422,9 @@ namespace JalnoRa
                     funToSetGreenTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -454,9 +454,9 @@ namespace JalnoRa
                     funToSetDarkTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -487,9 +487,9 @@ namespace JalnoRa
                     funToSetOrangeTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -519,9 +519,9 @@ namespace JalnoRa
                     funToSetFuchsiaTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }
@@ -552,9 +552,9 @@ namespace JalnoRa
                     funToSetDefaultTheme();
                 }
             }
-            catch (Exception ec0)
+            catch (Exception ex)
             {
-                string strCrashLog = DateTime.Now.ToString() + "___" + ec0.Message + "\n" + ec0.StackTrace + "\n" + "______________________________________\n\n\n";
+                string strCrashLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n" + "______________________________________\n\n\n";
                 WriteLog(strCrashLog);
             }
         }

@@ -32,9 +32,9 @@ namespace JalnoRa
             {
                 if (MessageBox.Show(this, "Do you want to remove all Files?", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    for (int l_Count1 = l_FileList.Count - 1; l_Count1 >= 0; l_Count1--)
+                    for (int l_Count = l_FileList.Count - 1; l_Count >= 0; l_Count--)
                     {
-                        Item l_item = l_FileList[l_Count1];
+                        Item l_item = l_FileList[l_Count];
 
                         if (funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content) == m_ViewedFileOriginal)
                         {
@@ -222,9 +222,9 @@ namespace JalnoRa
             try
             {
                 List<string> list_file = new List<string>();
-                foreach (Item str_Item in l_FileList)
+                foreach (Item item in l_FileList)
                 {
-                    list_file.Add(funToReturnNameFromStackPanel((StackPanel)str_Item.str_Name.Content));
+                    list_file.Add(funToReturnNameFromStackPanel((StackPanel)item.str_Name.Content));
                 }
 
                 Add_Source File_Add = new Add_Source() { Owner = this };
@@ -232,9 +232,9 @@ namespace JalnoRa
 
                 if (Add_Source.m_ChoosedFile.Count > 0)
                 {
-                    foreach (string str_Ext in Add_Source.m_ChoosedFile)
+                    foreach (string str_File in Add_Source.m_ChoosedFile)
                     {
-                        if (!list_file.Contains(str_Ext))
+                        if (!list_file.Contains(str_File))
                         {
                             if (checkFile.IsChecked == true)
                             {
@@ -265,14 +265,14 @@ namespace JalnoRa
 
                                 icon.Stretch = Stretch.None;
                                 Label lbl = new Label();
-                                lbl.Content = str_Ext;
+                                lbl.Content = str_File;
                                 sp.Children.Add(icon);
                                 sp.Children.Add(lbl);
                                 btn.HorizontalContentAlignment = HorizontalAlignment.Left;
                                 btn.HorizontalAlignment = HorizontalAlignment.Stretch;
                                 btn.Template = (ControlTemplate)FindResource("btn_List_Template");
                                 btn.Content = sp;
-                                btn.ToolTip = str_Ext;
+                                btn.ToolTip = str_File;
                                 l_FileList.Add(new Item { b_Check = true, str_Name = btn });
                             }
                             else
@@ -304,14 +304,14 @@ namespace JalnoRa
 
                                 icon.Stretch = Stretch.None;
                                 Label lbl = new Label();
-                                lbl.Content = str_Ext;
+                                lbl.Content = str_File;
                                 sp.Children.Add(icon);
                                 sp.Children.Add(lbl);
                                 btn.HorizontalContentAlignment = HorizontalAlignment.Left;
                                 btn.HorizontalAlignment = HorizontalAlignment.Stretch;
                                 btn.Template = (ControlTemplate)FindResource("btn_List_Template");
                                 btn.Content = sp;
-                                btn.ToolTip = str_Ext;
+                                btn.ToolTip = str_File;
                                 l_FileList.Add(new Item { b_Check = false, str_Name = btn });
                             }
                         }
@@ -319,7 +319,7 @@ namespace JalnoRa
                         {
                             if (m_ChoosedTypeFile)
                             {
-                                MessageBox.Show(this, "File :  " + str_Ext + "\n is already added. Duplicate files are not allowed.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
+                                MessageBox.Show(this, "File :  " + str_File + "\n is already added. Duplicate files are not allowed.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                             }
                         }
                     }
@@ -340,10 +340,10 @@ namespace JalnoRa
                     if (l_FileList.Count > 0)
                     {
                         Item l_item = l_FileList[0];
-                        string l_Vale = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
-                        if (l_Vale != null)
+                        string l_File = funToReturnNameFromStackPanel((StackPanel)l_item.str_Name.Content);
+                        if (l_File != null)
                         {
-                            string l_Ext = Path.GetExtension(l_Vale);
+                            string l_Ext = Path.GetExtension(l_File);
                             if ((l_Ext.ToUpper() == ".OXPS") || (l_Ext.ToUpper() == ".XPS"))
                             {
                                 docViewer.Visibility = Visibility.Visible;
@@ -476,7 +476,7 @@ namespace JalnoRa
                                     docViewer.Visibility = Visibility.Hidden;
                                     status_bar.Visibility = Visibility.Hidden;
                                     PDF_Grid.Visibility = Visibility.Visible;
-                                    m_ViewedFileOriginal = l_Vale;
+                                    m_ViewedFileOriginal = l_File;
                                     StartWebView(m_ViewedFileOriginal);
                                     lbl_Previewed_File.Content = m_ViewedFileOriginal;
                                     lbl_Previewed_File.ToolTip = m_ViewedFileOriginal;
@@ -489,13 +489,13 @@ namespace JalnoRa
                             }
                             else if ((l_Ext.ToUpper() == ".HTML") || (l_Ext.ToUpper() == ".XHTML"))
                             {
-                                m_ViewedFileOriginal = l_Vale;
+                                m_ViewedFileOriginal = l_File;
                                 try
                                 {
                                     docViewer.Visibility = Visibility.Hidden;
                                     status_bar.Visibility = Visibility.Hidden;
                                     PDF_Grid.Visibility = Visibility.Visible;
-                                    StartWebViewHTML(l_Vale);
+                                    StartWebViewHTML(l_File);
                                     lbl_Previewed_File.Content = m_ViewedFileOriginal;
                                     lbl_Previewed_File.ToolTip = m_ViewedFileOriginal;
                                 }
@@ -510,21 +510,21 @@ namespace JalnoRa
                                 bool bool_Encrypted = false;
                                 if ((l_Ext.ToUpper() == ".DOCX") || (l_Ext.ToUpper() == ".DOC") || (l_Ext.ToUpper() == ".ODT"))
                                 {
-                                    if (Aspose.Words.FileFormatUtil.DetectFileFormat(l_Vale).IsEncrypted)
+                                    if (Aspose.Words.FileFormatUtil.DetectFileFormat(l_File).IsEncrypted)
                                     {
                                         bool_Encrypted = true;
                                     }
                                 }
                                 else if ((l_Ext.ToUpper() == ".PPTX") || (l_Ext.ToUpper() == ".PPT"))
                                 {
-                                    if (Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(l_Vale).IsEncrypted)
+                                    if (Aspose.Slides.PresentationFactory.Instance.GetPresentationInfo(l_File).IsEncrypted)
                                     {
                                         bool_Encrypted = true;
                                     }
                                 }
                                 else if ((l_Ext.ToUpper() == ".XLSX") || (l_Ext.ToUpper() == ".XLS") || (l_Ext.ToUpper() == ".ODS"))
                                 {
-                                    if (Aspose.Cells.FileFormatUtil.DetectFileFormat(l_Vale).IsEncrypted)
+                                    if (Aspose.Cells.FileFormatUtil.DetectFileFormat(l_File).IsEncrypted)
                                     {
                                         bool_Encrypted = true;
                                     }
@@ -535,9 +535,9 @@ namespace JalnoRa
                                     bool bool_ShowOpenPassword = true;
                                     if (m_filePassword.Count > 0)
                                     {
-                                        foreach (string[] m_Passwordstring in m_filePassword)
+                                        foreach (string[] strP in m_filePassword)
                                         {
-                                            if (m_Passwordstring[0] == l_Vale)
+                                            if (strP[0] == l_File)
                                             {
                                                 bool_ShowOpenPassword = false;
                                                 Preview_Password.m_verified = true;
@@ -550,7 +550,7 @@ namespace JalnoRa
                                         Preview_Password.m_verified = false;
                                         Preview_Password.m_Remember = true;
                                         Preview_Password.m_verifiedPassword = "";
-                                        Preview_Password pass = new Preview_Password() { Owner = this, m_strFile = l_Vale };
+                                        Preview_Password pass = new Preview_Password() { Owner = this, m_strFile = l_File };
                                         pass.ShowDialog();
                                         if (Preview_Password.m_verified == false)
                                         {
@@ -560,7 +560,7 @@ namespace JalnoRa
                                     }
                                 }
 
-                                m_ViewedFileOriginal = l_Vale;
+                                m_ViewedFileOriginal = l_File;
                                 m_boolConverted = false;
                                 Thread thread1 = new Thread(funToPreviewOthers);
                                 thread1.Start();
@@ -569,7 +569,7 @@ namespace JalnoRa
                                 m_WaitWindow.Owner = this;
                                 m_WaitWindow.ShowDialog();
 
-                                string strExt = Path.GetExtension(l_Vale).ToUpper();
+                                string strExt = Path.GetExtension(l_File).ToUpper();
                                 if (strExt.Equals(".XLSX") || strExt.Equals(".XLS")
                                         || strExt.Equals(".CSV") || strExt.Equals(".ODS"))
                                 {
