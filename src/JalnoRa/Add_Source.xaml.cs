@@ -81,88 +81,88 @@ namespace JalnoRa
 
         public string funToReturnSearchFilter()
         {
-            string m_Filter = "Document Files |";
+            string strFilter = "Document Files |";
             if (rXPS.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.xps" + ";";
+                strFilter = strFilter + "*.xps" + ";";
             }
             if (rOXPS.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.oxps" + ";";
+                strFilter = strFilter + "*.oxps" + ";";
             }
             if (rTXT.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.txt" + ";";
+                strFilter = strFilter + "*.txt" + ";";
             }
             if (rXLSX.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.xlsx" + ";";
+                strFilter = strFilter + "*.xlsx" + ";";
             }
             if (rXLS.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.xls" + ";";
+                strFilter = strFilter + "*.xls" + ";";
             }
             if (rODS.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.ods" + ";";
+                strFilter = strFilter + "*.ods" + ";";
             }
             if (rPPTX.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.pptx" + ";";
+                strFilter = strFilter + "*.pptx" + ";";
             }
             if (rPPT.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.ppt" + ";";
+                strFilter = strFilter + "*.ppt" + ";";
             }
             if (rCSV.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.csv" + ";";
+                strFilter = strFilter + "*.csv" + ";";
             }
             if (rHTML.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.html" + ";";
+                strFilter = strFilter + "*.html" + ";";
             }
             if (rMHTML.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.mhtml" + ";";
+                strFilter = strFilter + "*.mhtml" + ";";
             }
             if (rXHTML.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.xhtml" + ";";
+                strFilter = strFilter + "*.xhtml" + ";";
             }
             if (rEPUB.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.epub" + ";";
+                strFilter = strFilter + "*.epub" + ";";
             }
             if (rODG.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.odg" + ";";
+                strFilter = strFilter + "*.odg" + ";";
             }
             if (rPDF.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.pdf" + ";";
+                strFilter = strFilter + "*.pdf" + ";";
             }
             if (rDOCX.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.docx" + ";";
+                strFilter = strFilter + "*.docx" + ";";
             }
             if (rDOC.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.doc" + ";";
+                strFilter = strFilter + "*.doc" + ";";
             }
             if (rODT.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.odt" + ";";
+                strFilter = strFilter + "*.odt" + ";";
             }
             if (rRTF.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.rtf" + ";";
+                strFilter = strFilter + "*.rtf" + ";";
             }
             if (rMOBI.IsChecked == true)
             {
-                m_Filter = m_Filter + "*.mobi" + ";";
+                strFilter = strFilter + "*.mobi" + ";";
             }
-            return m_Filter;
+            return strFilter;
         }
 
         private void b_FileBrowse_Click(object sender, RoutedEventArgs e)
@@ -213,20 +213,20 @@ namespace JalnoRa
 
         public string[] FindFiles(string directoryPath, string searchPattern)
         {
-            List<string> list = new List<string>();
-            string[] result;
+            List<string> sourceFiles = new List<string>();
+            string[] foundFiles;
             try
             {
                 searchPattern = searchPattern.Replace("Document Files |", "");
-                if (System.IO.Path.GetPathRoot(directoryPath) == directoryPath && DriveInfo.GetDrives().Any((DriveInfo d) => d.RootDirectory.FullName == directoryPath))
+                if (System.IO.Path.GetPathRoot(directoryPath) == directoryPath && DriveInfo.GetDrives().Any(d => d.RootDirectory.FullName == directoryPath))
                 {
                     string[] rootPatterns = searchPattern.Split(';');
                     for (int k = 0; k < rootPatterns.Length - 1; k++)
                     {
-                        list.AddRange(Directory.GetFiles(directoryPath, rootPatterns[k]));
+                        sourceFiles.AddRange(Directory.GetFiles(directoryPath, rootPatterns[k]));
                     }
                     string[] directories = Directory.GetDirectories(directoryPath);
-                    foreach (string text in directories)
+                    foreach (string folder in directories)
                     {
                         if (m_boolCancelSearch)
                         {
@@ -239,14 +239,14 @@ namespace JalnoRa
                                 IgnoreInaccessible = true,
                                 RecurseSubdirectories = true
                             };
-                            string[] array = searchPattern.Split(';');
-                            for (int j = 0; j < array.Length - 1; j++)
+                            string[] patterns = searchPattern.Split(';');
+                            for (int j = 0; j < patterns.Length - 1; j++)
                             {
                                 if (m_boolCancelSearch)
                                 {
                                     break;
                                 }
-                                list.AddRange(Directory.GetFiles(text, array[j], options));
+                                sourceFiles.AddRange(Directory.GetFiles(folder, patterns[j], options));
                             }
                         }
                         catch (Exception ex)
@@ -260,32 +260,32 @@ namespace JalnoRa
                 }
                 else
                 {
-                    EnumerationOptions options2 = new EnumerationOptions
+                    EnumerationOptions options = new EnumerationOptions
                     {
                         IgnoreInaccessible = true,
                         RecurseSubdirectories = true
                     };
-                    string[] array2 = searchPattern.Split(';');
-                    for (int j = 0; j < array2.Length - 1; j++)
+                    string[] patterns = searchPattern.Split(';');
+                    for (int j = 0; j < patterns.Length - 1; j++)
                     {
                         if (m_boolCancelSearch)
                         {
                             break;
                         }
-                        list.AddRange(Directory.GetFiles(directoryPath, array2[j], options2));
+                        sourceFiles.AddRange(Directory.GetFiles(directoryPath, patterns[j], options));
                     }
                 }
-                result = list.ToArray();
+                foundFiles = sourceFiles.ToArray();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                if (!ex2.Message.Contains("Thread was being aborted."))
+                if (!ex.Message.Contains("Thread was being aborted."))
                 {
-                    MessageBox.Show(ex2.Message, CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(ex.Message, CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
-                result = null;
+                foundFiles = null;
             }
-            return result;
+            return foundFiles;
         }
 
         public void funToSearchFilesAndAdd()
@@ -330,7 +330,7 @@ namespace JalnoRa
                 {
                     if (System.IO.Path.GetPathRoot(openFolderDialog.FolderName) == openFolderDialog.FolderName)
                     {
-                        DriveInfo.GetDrives().Any((DriveInfo d) => d.RootDirectory.FullName == openFolderDialog.FolderName);
+                        DriveInfo.GetDrives().Any(d => d.RootDirectory.FullName == openFolderDialog.FolderName);
                     }
                     m_ChoosedFile.Clear();
                     m_directoryPath = openFolderDialog.FolderName;

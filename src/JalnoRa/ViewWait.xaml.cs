@@ -13,7 +13,7 @@ namespace JalnoRa
     /// </summary>
     public partial class ViewWait : Window
     {
-        Thread strat;
+        Thread m_RotateThread;
         bool m_Rotate = true;
         public  ViewWait()
         {
@@ -60,7 +60,7 @@ namespace JalnoRa
             {
             }
         }
-        void keepRotating1()
+        void keepRotating()
         {
             int i;
 
@@ -104,8 +104,8 @@ namespace JalnoRa
 
                 this.Title = Kernel_Document_Converter.CForLaunchUp.m_AppNameView;
 
-                strat = new Thread(keepRotating1);
-                strat.Start();
+                m_RotateThread = new Thread(keepRotating);
+                m_RotateThread.Start();
             }
             catch (Exception)
             {

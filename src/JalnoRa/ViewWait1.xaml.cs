@@ -16,10 +16,10 @@ namespace JalnoRa
     /// </summary>
     public partial class ViewWait1 : Window
     {
-        Thread strat;
+        Thread m_RotateThread;
         bool m_Rotate = true;
         public static List<string> m_strSearchedFiles = new List<string>();
-        public bool m_Bool;
+        public bool m_bStop;
         public string m_searchPattern = "";
         public string m_directoryPath = "";
         public ViewWait1()
@@ -52,7 +52,7 @@ namespace JalnoRa
         {
             m_Rotate = false;
         }
-        void keepRotating1()
+        void keepRotating()
         {
             int i;
 
@@ -95,8 +95,8 @@ namespace JalnoRa
             {
                 this.Title = Kernel_Document_Converter.CForLaunchUp.m_AppNameView;
 
-                strat = new Thread(keepRotating1);
-                strat.Start();
+                m_RotateThread = new Thread(keepRotating);
+                m_RotateThread.Start();
             }
             catch (Exception)
             {
@@ -105,7 +105,7 @@ namespace JalnoRa
         public string[] FindFiles(string directoryPath, string searchPattern)
         {
             List<string> sourceFiles = new List<string>();
-            string[] splitChar;
+            string[] foundFiles;
             try
             {
                 searchPattern = searchPattern.Replace("Document Files |", "");
@@ -115,7 +115,7 @@ namespace JalnoRa
                     string[] subDirs = Directory.GetDirectories(directoryPath);
                     foreach (string folder in subDirs)
                     {
-                        if (m_Bool == true)
+                        if (m_bStop == true)
                         {
                             break;
                         }
@@ -129,11 +129,11 @@ namespace JalnoRa
                                 sourceFiles.AddRange(Directory.GetFiles(folder, pats[t], options));
                             }
                         }
-                        catch (Exception EXB)
+                        catch (Exception ex)
                         {
-                            if (!EXB.Message.Contains("denied") && !EXB.Message.Contains("Thread was being aborted."))
+                            if (!ex.Message.Contains("denied") && !ex.Message.Contains("Thread was being aborted."))
                             {
-                                MessageBox.Show(EXB.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                                MessageBox.Show(ex.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                         }
                     }
@@ -148,18 +148,18 @@ namespace JalnoRa
                     }
                 }
 
-                splitChar = sourceFiles.ToArray();
+                foundFiles = sourceFiles.ToArray();
             }
-            catch (Exception EXA)
+            catch (Exception ex)
             {
-                if (!EXA.Message.Contains("Thread was being aborted."))
+                if (!ex.Message.Contains("Thread was being aborted."))
                 {
-                    MessageBox.Show(EXA.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(ex.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
 
-                splitChar = null;
+                foundFiles = null;
             }
-            return splitChar;
+            return foundFiles;
         }
         private void b_Stop_Click(object sender, RoutedEventArgs e)
         {

@@ -16,7 +16,7 @@ namespace JalnoRa
     public partial class Waiting : Window
     {
         public static List<string> m_strSearchedFiles = new List<string>();
-        public bool m_Bool;
+        public bool m_bStop;
         public string m_searchPattern = "";
         public string m_directoryPath = "";
         public Waiting()
@@ -29,7 +29,7 @@ namespace JalnoRa
         public string[] FindFiles(string directoryPath, string searchPattern)
         {
             List<string> sourceFiles = new List<string>();
-            string[] splitChar;
+            string[] foundFiles;
             try
             {
                 searchPattern = searchPattern.Replace("Document Files |", "");
@@ -43,7 +43,7 @@ namespace JalnoRa
                     string[] subDirs = Directory.GetDirectories(directoryPath);
                     foreach (string folder in subDirs)
                     {
-                        if (m_Bool == true)
+                        if (m_bStop == true)
                         {
                             break;
                         }
@@ -57,11 +57,11 @@ namespace JalnoRa
                                 sourceFiles.AddRange(Directory.GetFiles(folder, pats[t], options));
                             }
                         }
-                        catch (Exception EXB)
+                        catch (Exception ex)
                         {
-                            if (!EXB.Message.Contains("denied") && !EXB.Message.Contains("Thread was being aborted."))
+                            if (!ex.Message.Contains("denied") && !ex.Message.Contains("Thread was being aborted."))
                             {
-                                MessageBox.Show(EXB.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                                MessageBox.Show(ex.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                         }
                     }
@@ -76,22 +76,22 @@ namespace JalnoRa
                     }
                 }
 
-                splitChar = sourceFiles.ToArray();
+                foundFiles = sourceFiles.ToArray();
             }
-            catch (Exception EXA)
+            catch (Exception ex)
             {
-                if (!EXA.Message.Contains("Thread was being aborted."))
+                if (!ex.Message.Contains("Thread was being aborted."))
                 {
-                    MessageBox.Show(EXA.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(ex.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
 
-                splitChar = null;
+                foundFiles = null;
             }
-            return splitChar;
+            return foundFiles;
         }
         private void b_Stop_Click(object sender, RoutedEventArgs e)
         {
-            m_Bool = true;
+            m_bStop = true;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
