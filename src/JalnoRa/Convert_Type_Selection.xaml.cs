@@ -822,14 +822,14 @@ namespace JalnoRa
                             MessageBox.Show(this, "Please enter valid page filter.", m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                             return false;
                         }
-                        int f1 = Int32.Parse(filter1[0]);
-                        int f2 = Int32.Parse(filter1[1]);
-                        if (f2 == 0 || f1 == 0)
+                        int iFrom = Int32.Parse(filter1[0]);
+                        int iTo = Int32.Parse(filter1[1]);
+                        if (iTo == 0 || iFrom == 0)
                         {
                             MessageBox.Show(this, "Please enter valid page filter.", m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                             return false;
                         }
-                        if (f2 < f1)
+                        if (iTo < iFrom)
                         {
                             MessageBox.Show(this, "\"From\" range can't be greater than \"To\" range..", m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                             return false;

@@ -190,10 +190,10 @@ namespace JalnoRa
                             }
                             string[] spi = re.Split("-");
                             if (spi.Length != 2) { MessageBox.Show(this, "Please enter valid page filter.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information); return false; }
-                            int strData = int.Parse(spi[0]);
-                            int strData1 = int.Parse(spi[1]);
-                            if (strData1 == 0 || strData == 0) { MessageBox.Show(this, "Please enter valid page filter.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information); return false; }
-                            if (strData1 < strData)
+                            int iFrom = int.Parse(spi[0]);
+                            int iTo = int.Parse(spi[1]);
+                            if (iTo == 0 || iFrom == 0) { MessageBox.Show(this, "Please enter valid page filter.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information); return false; }
+                            if (iTo < iFrom)
                             {
                                 MessageBox.Show(this, "\"From\" range can't be greater than \"To\" range..", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information); return false;
                             }
@@ -210,15 +210,15 @@ namespace JalnoRa
                     else
                     {
                         string[] sp = str.Split(',');
-                        var nMinusOen = false;
+                        var isLess = false;
                         foreach (var sp1 in sp)
                         {
                             if (int.Parse(sp1) < 1)
                             {
-                                nMinusOen = true;
+                                isLess = true;
                             }
                         }
-                        if (nMinusOen == true)
+                        if (isLess == true)
                         {
                             MessageBox.Show(this, "Please enter valid page filter.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information); return false;
                         }

@@ -392,7 +392,6 @@ namespace JalnoRa
                         if (key == null)
                         {
                             key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
-                            key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\OBVEZA0C5A-974A-4F4S-973H-DOCFEB90FDD993UDEVK0102THCon");
 
                             key.SetValue("PageBorder", "True");
 
@@ -492,8 +491,8 @@ namespace JalnoRa
             }
             catch (Exception ex)
             {
-                string strPath = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
-                WriteLog(strPath);
+                string strLog = DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n";
+                WriteLog(strLog);
             }
         }
 
