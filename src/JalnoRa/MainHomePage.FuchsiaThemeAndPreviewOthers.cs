@@ -303,18 +303,18 @@ namespace JalnoRa
         /// </summary>
         public void funToPreviewOthers()
         {
-            List<string> cel = new List<string>();
-            cel.Add(".XLSX");
-            cel.Add(".XLS");
-            cel.Add(".CSV");
-            cel.Add(".ODS");
-            List<string> epb = new List<string>() { ".EPUB" };
+            List<string> cells = new List<string>();
+            cells.Add(".XLSX");
+            cells.Add(".XLS");
+            cells.Add(".CSV");
+            cells.Add(".ODS");
+            List<string> epub = new List<string>() { ".EPUB" };
             List<string> ppt = new List<string> { ".PPTX", ".PPT" };
             List<string> word = new List<string>() { ".DOC", ".DOCX", ".TXT", ".ODT", ".RTF", ".MOBI", ".MHTML" };
             List<string> html = new List<string>() { ".HTML", ".XHTML" };
             string v_file = m_ViewedFileOriginal;
             string extn = System.IO.Path.GetExtension(v_file).ToUpper();
-            if (cel.Contains(extn))
+            if (cells.Contains(extn))
             {
                 funToPreviewCell(v_file);
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
@@ -333,7 +333,7 @@ namespace JalnoRa
 
                 });
             }
-            else if (epb.Contains(extn))
+            else if (epub.Contains(extn))
             {
                 funToPreviewEpub(v_file);
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
@@ -428,9 +428,9 @@ namespace JalnoRa
         {
             try
             {
-                Aspose.Pdf.EpubLoadOptions ELoadOption = new Aspose.Pdf.EpubLoadOptions();
-                Aspose.Pdf.Document ddoc = new Aspose.Pdf.Document(fName,ELoadOption);
-                ddoc.Save(m_TempDirectory + "\\Preview.pdf", Aspose.Pdf.SaveFormat.Pdf);
+                Aspose.Pdf.EpubLoadOptions loadOptions = new Aspose.Pdf.EpubLoadOptions();
+                Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(fName,loadOptions);
+                pdfDocument.Save(m_TempDirectory + "\\Preview.pdf", Aspose.Pdf.SaveFormat.Pdf);
                 m_ViewedFile = m_TempDirectory + "\\Preview.pdf";
             }
             catch (Exception)
