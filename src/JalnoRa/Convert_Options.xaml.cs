@@ -232,15 +232,15 @@ namespace JalnoRa
                         return false;
                     }
                     string[] strarr = str.Split(",");
-                    Boolean isValid = false;
+                    Boolean isLess = false;
                     foreach (string s in strarr)
                     {
                         if (int.Parse(s) < 1)
                         {
-                            isValid = true;
+                            isLess = true;
                         }
                     }
-                    if (isValid)
+                    if (isLess)
                     {
                         MessageBox.Show(this, "Please enter valid page filter.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                         return false;
