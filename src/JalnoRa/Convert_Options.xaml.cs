@@ -247,7 +247,7 @@ namespace JalnoRa
                     }
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 MessageBox.Show(this,"The input string '' was not in a correct format", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Information);
                 return false;
