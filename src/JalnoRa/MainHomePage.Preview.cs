@@ -493,7 +493,7 @@ namespace JalnoRa {
             }
         }
 
-        private void Hyperlink_RequestNavigate1(object sender, RequestNavigateEventArgs e)
+        private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             try
             {

@@ -341,7 +341,7 @@ namespace JalnoRa
             can_Footer = new Canvas { Height = 28 };
             Grid.SetRow(can_Footer, 1);
             hp_link = new Hyperlink(new Run("Visit website")) { NavigateUri = new Uri("https://free.converter.example/document-converter/") };
-            hp_link.RequestNavigate += Hyperlink_RequestNavigate1;
+            hp_link.RequestNavigate += Hyperlink_RequestNavigate;
             TextBlock footerText = new TextBlock();
             footerText.Inlines.Add(hp_link);
             Canvas.SetLeft(footerText, 6);
