@@ -40,9 +40,9 @@ namespace JalnoRa
                     l_FileListOld.Add(funToReturnNameFromStackPanel((StackPanel)l_CurrentItemOld.str_Name.Content));
                 }
 
-                Add_Source l_SourceFiles = new Add_Source();
-                l_SourceFiles.Owner = this;
-                l_SourceFiles.ShowDialog();
+                Add_Source l_AddSource = new Add_Source();
+                l_AddSource.Owner = this;
+                l_AddSource.ShowDialog();
 
                 if (Add_Source.m_ChoosedFile.Count > 0)
                 {
