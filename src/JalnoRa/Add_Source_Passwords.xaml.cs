@@ -375,7 +375,7 @@ namespace JalnoRa
                     }
                     else if (strFileType.ToUpper() == ".PDF")
                     {
-                        Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(m_LockedFiles[iPreviewed], this.pswdFile.Password);
+                        using Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(m_LockedFiles[iPreviewed], this.pswdFile.Password);
 
                         if (pdfDocument != null)
                         {
@@ -657,7 +657,7 @@ namespace JalnoRa
                                                 }
                                                 else if (strFileType.ToUpper() == ".PDF")
                                                 {
-                                                    Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(strName, itemRow.Password);
+                                                    using Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(strName, itemRow.Password);
 
                                                     if (pdfDocument != null)
                                                     {

@@ -84,7 +84,7 @@ namespace JalnoRa
 
         protected virtual bool funToWorkFile(string file)
         {
-            Aspose.Pdf.Document pdf = funToLoadPages(file, m_PageFilterType, m_PageFilter, m_HtmlToPdf2nd);
+            using Aspose.Pdf.Document pdf = funToLoadPages(file, m_PageFilterType, m_PageFilter, m_HtmlToPdf2nd);
             if (pdf == null)
             {
                 return false;
@@ -226,7 +226,8 @@ namespace JalnoRa
                 }
                 else if (ext == ".ODG")
                 {
-                    Aspose.Imaging.Image.Load(file).Save(stream, new Aspose.Imaging.ImageOptions.PdfOptions());
+                    using Aspose.Imaging.Image image = Aspose.Imaging.Image.Load(file);
+                    image.Save(stream, new Aspose.Imaging.ImageOptions.PdfOptions());
                 }
                 else
                 {
@@ -253,6 +254,7 @@ namespace JalnoRa
             List<int> l_Dropped = Enumerable.Range(1, pdf.Pages.Count).Where(nPage => !funToKeepPage(nPage, strPageFilterType, strPageFilter)).ToList();
             if (l_Dropped.Count == pdf.Pages.Count)
             {
+                pdf.Dispose();
                 return null;
             }
             if (l_Dropped.Count > 0)

@@ -24,7 +24,7 @@ namespace JalnoRa
         /// </summary>
         protected override bool funToWorkFile(string file)
         {
-            Aspose.Pdf.Document pdf = funToLoadPages(file, m_PageFilterType, m_PageFilter, m_HtmlToPdf2nd);
+            using Aspose.Pdf.Document pdf = funToLoadPages(file, m_PageFilterType, m_PageFilter, m_HtmlToPdf2nd);
             if (pdf == null)
             {
                 return false;

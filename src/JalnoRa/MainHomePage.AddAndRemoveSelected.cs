@@ -688,7 +688,7 @@ namespace JalnoRa
                     }
                     else if (l_Exten.ToUpper() == ".PDF")
                     {
-                        PdfFileInfo info = new PdfFileInfo(val);
+                        using PdfFileInfo info = new PdfFileInfo(val);
                         if (info != null && info.IsEncrypted)
                         {
                             if (m_filePassword.Count > 0)

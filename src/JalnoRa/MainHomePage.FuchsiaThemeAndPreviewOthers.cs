@@ -415,7 +415,7 @@ namespace JalnoRa
         {
             try
             {
-                Aspose.Imaging.Image image = Aspose.Imaging.Image.Load(fName);
+                using Aspose.Imaging.Image image = Aspose.Imaging.Image.Load(fName);
                 image.Save(m_TempDirectory + "\\Preview.pdf", new Aspose.Imaging.ImageOptions.PdfOptions());
                 m_ViewedFile = m_TempDirectory + "\\Preview.pdf";
             }
@@ -429,7 +429,7 @@ namespace JalnoRa
             try
             {
                 Aspose.Pdf.EpubLoadOptions loadOptions = new Aspose.Pdf.EpubLoadOptions();
-                Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(fName,loadOptions);
+                using Aspose.Pdf.Document pdfDocument = new Aspose.Pdf.Document(fName,loadOptions);
                 pdfDocument.Save(m_TempDirectory + "\\Preview.pdf", Aspose.Pdf.SaveFormat.Pdf);
                 m_ViewedFile = m_TempDirectory + "\\Preview.pdf";
             }
@@ -497,6 +497,7 @@ namespace JalnoRa
                 {
 
                     p.Save(m_TempDirectory + "\\Preview.pdf", Aspose.Slides.Export.SaveFormat.Pdf);
+                    p.Dispose();
                     m_ViewedFile = m_TempDirectory + "\\Preview.pdf";
                 }
             }

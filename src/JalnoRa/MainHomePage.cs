@@ -1077,7 +1077,8 @@ namespace JalnoRa
                 }
                 else if (ext == ".PDF")
                 {
-                    bEncrypted = new Aspose.Pdf.Facades.PdfFileInfo(file).IsEncrypted;
+                    using Aspose.Pdf.Facades.PdfFileInfo info = new Aspose.Pdf.Facades.PdfFileInfo(file);
+                    bEncrypted = info.IsEncrypted;
                 }
 
                 if (!bEncrypted)

@@ -1,5 +1,6 @@
 // Stand-in for Aspose.Imaging (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: an image keeps the bytes it loaded and writes them when saved.
+using System;
 using System.IO;
 using Aspose.Imaging.ImageOptions;
 
@@ -9,7 +10,7 @@ namespace Aspose.Imaging
     {
     }
 
-    public class Image
+    public class Image : IDisposable
     {
         private readonly byte[] m_Data;
 
@@ -31,6 +32,11 @@ namespace Aspose.Imaging
         public void Save(Stream stream, ImageOptionsBase optionsBase)
         {
             StubFile.Write(m_Data, stream);
+        }
+
+        // The stand-in keeps no file open: there is nothing to release.
+        public void Dispose()
+        {
         }
     }
 }

@@ -3,6 +3,7 @@
 // count is the number of /Type /Page objects of a PDF, one for any other document, less the pages deleted.
 // It reads no text from a PDF's pages; a document that is not a PDF (its source's bytes, passed through
 // unconverted) has its text on its one page when those bytes are text.
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -97,7 +98,7 @@ namespace Aspose.Pdf
         }
     }
 
-    public class Document
+    public class Document : IDisposable
     {
         private readonly byte[] m_Data;
 
@@ -138,6 +139,11 @@ namespace Aspose.Pdf
         {
             StubFile.Write(m_Data, outputStream);
         }
+
+        // The stand-in keeps no file open: there is nothing to release.
+        public void Dispose()
+        {
+        }
     }
 }
 
@@ -151,7 +157,7 @@ namespace Aspose.Pdf.Text
 
 namespace Aspose.Pdf.Facades
 {
-    public class PdfFileInfo
+    public class PdfFileInfo : IDisposable
     {
         public PdfFileInfo(string inputFile)
         {
@@ -159,5 +165,10 @@ namespace Aspose.Pdf.Facades
         }
 
         public bool IsEncrypted { get; }
+
+        // The stand-in keeps no file open: there is nothing to release.
+        public void Dispose()
+        {
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Aspose.Slides (see StubFile.cs): the members the program calls, under their real names.
 // It renders nothing: a presentation keeps the bytes it loaded and writes them when saved.
+using System;
 using System.IO;
 using Aspose.Slides.Export;
 
@@ -55,7 +56,7 @@ namespace Aspose.Slides
         }
     }
 
-    public class Presentation
+    public class Presentation : IDisposable
     {
         private readonly byte[] m_Data;
 
@@ -77,6 +78,11 @@ namespace Aspose.Slides
         public void Save(Stream stream, SaveFormat format)
         {
             StubFile.Write(m_Data, stream);
+        }
+
+        // The stand-in keeps no file open: there is nothing to release.
+        public void Dispose()
+        {
         }
     }
 }
