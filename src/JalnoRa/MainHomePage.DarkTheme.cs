@@ -41,6 +41,7 @@ namespace JalnoRa
                         {
                             rk.SetValue("Theme", CForLaunchUp.m_Theme);
                         }
+                        rk.Close();
                     }
                     catch (Exception ex)
                     {

@@ -47,6 +47,7 @@ namespace JalnoRa {
                         {
                             rk.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
                         }
+                        rk.Close();
                     }
                     catch (Exception er)
                     {

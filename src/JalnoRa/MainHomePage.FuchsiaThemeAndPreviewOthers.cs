@@ -61,6 +61,7 @@ namespace JalnoRa
                         }
                         else
                             rk.SetValue("Theme", CForLaunchUp.m_Theme);
+                        rk.Close();
                     }
                     catch (Exception ex)
                     {

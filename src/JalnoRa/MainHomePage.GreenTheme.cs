@@ -53,6 +53,7 @@ namespace JalnoRa
                                 myKey.SetValue("Theme", Kernel_Document_Converter.CForLaunchUp.m_Theme);
                             }
                         }
+                        myKey.Close();
                     }
                     catch (Exception ex)
                     {

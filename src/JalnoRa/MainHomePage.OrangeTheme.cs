@@ -41,6 +41,7 @@ namespace JalnoRa
                         }
                         else
                             themeKey.SetValue("Theme", CForLaunchUp.m_Theme);
+                        themeKey.Close();
                     }
                     catch (Exception e1)
                     {

@@ -407,6 +407,7 @@ namespace JalnoRa
                     {
                         key.SetValue("PageBorder", "True");
                     }
+                    key.Close();
 
                     docViewer.ShowPageBorders = true;
                 }
@@ -444,6 +445,7 @@ namespace JalnoRa
                     {
                         key.SetValue("PageBorder", "False");
                     }
+                    key.Close();
 
                     docViewer.ShowPageBorders = false;
                 }
