@@ -446,7 +446,7 @@ namespace JalnoRa
                 else
                 {
                     // error 
-                    MessageBox.Show(this, "Please enter a valid password to unlock.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(this, ex.Message, Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
         }

@@ -459,7 +459,7 @@ namespace JalnoRa
             }
             catch (Exception ex)
             {
-                
+                System.Windows.MessageBox.Show(this, ex.Message, CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 

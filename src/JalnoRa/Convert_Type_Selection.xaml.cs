@@ -653,8 +653,9 @@ namespace JalnoRa
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
         public string funToReturnSaveType()

@@ -92,9 +92,9 @@ namespace Kernel_Document_Converter
                 }
                 this.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show(this, "Please enter a valid password.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(this, ex.Message.ToLower() == "invalid password." ? "Please enter a valid password." : ex.Message, CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
     }
