@@ -134,7 +134,7 @@ namespace JalnoRa {
                                                         {
                                                             if (m_ViewedFile.Length > 260)
                                                             {
-                                                                System.Uri uri = new System.Uri("about: blank");
+                                                                System.Uri uri = new System.Uri("about:blank");
                                                                 PDFViewer.CoreWebView2.Navigate(uri.ToString());
                                                                 System.Windows.MessageBox.Show(this, "Preview is not available for XPS, OXPS, PDF, XHTML and HTML files with paths exceeding the Windows supported length. These files can be converted directly.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                                                             }
@@ -159,7 +159,7 @@ namespace JalnoRa {
                                                         {
                                                             if (m_ViewedFileOriginal.Length > 260)
                                                             {
-                                                                System.Uri uri = new System.Uri("about: blank");
+                                                                System.Uri uri = new System.Uri("about:blank");
                                                                 PDFViewer.CoreWebView2.Navigate(uri.ToString());
                                                                 System.Windows.MessageBox.Show(this, "Preview is not available for XPS, OXPS, PDF, XHTML and HTML files with paths exceeding the Windows supported length. These files can be converted directly.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                                                             }
@@ -224,7 +224,7 @@ namespace JalnoRa {
                                     WriteLog(strLog);
                                     if (ex.Message.Contains("Invalid URI: The hostname could not be parsed.") && file.Length > 260)
                                     {
-                                        System.Uri uri = new System.Uri("about: blank");
+                                        System.Uri uri = new System.Uri("about:blank");
                                         PDFViewer.CoreWebView2.Navigate(uri.ToString());
                                         System.Windows.MessageBox.Show(this, "Preview is not available for XPS, OXPS, PDF, XHTML and HTML files with paths exceeding the Windows supported length. These files can be converted directly.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                                     }
@@ -440,7 +440,7 @@ namespace JalnoRa {
             {
                 if(ex.Message.Equals("Invalid URI: The hostname could not be parsed.") && str.Length > 260)
                 {
-                    System.Uri uri = new System.Uri("about: blank");
+                    System.Uri uri = new System.Uri("about:blank");
                     PDFViewer.CoreWebView2.Navigate(uri.ToString());
                     System.Windows.MessageBox.Show(this, "Preview is not available for XPS, OXPS, PDF, XHTML and HTML files with paths exceeding the Windows supported length. These files can be converted directly.", Kernel_Document_Converter.CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }

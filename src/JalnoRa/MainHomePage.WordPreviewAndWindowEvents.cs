@@ -163,7 +163,7 @@ namespace JalnoRa
                     opt.EmbedFullFonts = true;
                     opt.FontEmbeddingMode = Aspose.Words.Saving.PdfFontEmbeddingMode.EmbedNonstandard;
                     opt.Compliance = Aspose.Words.Saving.PdfCompliance.Pdf17;
-                    doc.Save(m_TempDirectory + "\\Preview.pdf", SaveFormat.Pdf);
+                    doc.Save(m_TempDirectory + "\\Preview.pdf", opt);
                     m_ViewedFile = m_TempDirectory + "\\Preview.pdf";
                 }
             }

@@ -811,7 +811,7 @@ namespace JalnoRa
             {
                 if (ex.Message.Equals("Invalid URI: The hostname could not be parsed.") && str.Length > 260)
                 {
-                    PDFViewer.CoreWebView2.Navigate(new Uri("about: blank").ToString());
+                    PDFViewer.CoreWebView2.Navigate(new Uri("about:blank").ToString());
                     MessageBox.Show(this, "Preview is not available for XPS, OXPS, PDF, XHTML and HTML files with paths exceeding the Windows supported length. " +
                         "These files can be converted directly.", CForLaunchUp.m_AppNameView, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }

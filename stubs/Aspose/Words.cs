@@ -121,7 +121,7 @@ namespace Aspose.Words.Saving
         public PageSet PageSet { get; set; }
     }
 
-    public class PdfSaveOptions
+    public class PdfSaveOptions : SaveOptions
     {
         public bool EmbedFullFonts { get; set; }
         public PdfFontEmbeddingMode FontEmbeddingMode { get; set; }
